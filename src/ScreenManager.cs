@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class ScreenManager : MonoBehaviour
+{
+    public void NuevaPartida()
+    {
+        SceneManager.LoadScene("Game");
+    }
+}
