@@ -1,0 +1,5 @@
+public enum TipoLogro
+{
+    OneTime,
+    ThreeTimes
+}
