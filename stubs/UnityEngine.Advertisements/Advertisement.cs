@@ -1,0 +1,27 @@
+// Plain stand-in for the Unity Ads service, written from the game's calls (not the vendor's code). The ad service is not
+// rebuilt: no ad is shown; the host chooses how the next ad ends (host-only API: NextResult; null = no ad ready).
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public Action<ShowResult> resultCallback { get; set; }
+    }
+
+    public static class Advertisement
+    {
+        public static ShowResult? NextResult = ShowResult.Finished;
+
+        public static bool IsReady(string placementId) => NextResult != null;
+
+        public static void Show(string placementId, ShowOptions showOptions)
+        {
+            ShowResult result = NextResult ?? ShowResult.Failed;
+            Console.WriteLine("Ad " + placementId + ": " + result);
+            showOptions?.resultCallback?.Invoke(result);
+        }
+    }
+}
