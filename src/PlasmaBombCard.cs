@@ -25,7 +25,7 @@ public class PlasmaBombCard : CardTemplate {
 		mineCollider.explosionDistance = explosionDistance;
 		// Fixed damage, with no scaling by level and no sound on trigger.
 		mineCollider.damage = damage;
-		mineCollider.explosionDistance = explosionDistance;
+		mineCollider.msUntilExplosion = msUntilExplosion;
 
 		DestroyCard ();
 	}
