@@ -40,7 +40,8 @@ public class DEngine
     //Milisegundos
     public float SkillRechargeTime { get { return Bonus(5); } }
     public float CriticalChance { get { return Bonus(6); } }
-    public float CriticalDamage { get { return Bonus(7); } }
+    //Porcentaje, que Projectile suma a su multiplicador
+    public float CriticalDamage { get { return Bonus(7) / 100; } }
     public float PowerUpChance { get { return Bonus(8); } }
     //Porcentaje
     public float ExpEarned { get { return Bonus(9); } }

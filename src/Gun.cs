@@ -30,14 +30,8 @@ public class Gun : MonoBehaviour
         // Every Awake has run, so the character's shot speed is already applied here.
         initialmsBetweenShoots = msBetweenShoots;
         missionController = FindObjectOfType<MissionController>();
-        // The muzzle is inside the character model, which ComandanteIA creates in its Awake.
-        foreach (Transform hijo in GetComponentsInChildren<Transform>())
-        {
-            if (hijo.name == "GunMuzzle")
-            {
-                muzzle = hijo;
-            }
-        }
+        // Found by its tag, as the cards that shoot from it find it.
+        muzzle = GameObject.FindGameObjectWithTag("GunMuzzle").transform;
     }
 
     private void Update()
