@@ -21,7 +21,18 @@ namespace UnityEngine.Advertisements
         {
             ShowResult result = NextResult ?? ShowResult.Failed;
             Console.WriteLine("Ad " + placementId + ": " + result);
-            showOptions?.resultCallback?.Invoke(result);
+            // The result arrives once the ad has closed: on the next frame, not during Show.
+            pending += () => showOptions?.resultCallback?.Invoke(result);
+        }
+
+        static Action pending;
+
+        // Called by FrameLoop at the start of each frame (and with clear on Reset).
+        internal static void Deliver(bool clear = false)
+        {
+            Action llamadas = pending;
+            pending = null;
+            if (!clear) llamadas?.Invoke();
         }
     }
 }

@@ -69,6 +69,7 @@ namespace UnityEngine
             Time.deltaTime = dt;
             Time.time += dt;
             Time.timeSinceLevelLoad += dt;
+            Advertisements.Advertisement.Deliver();
 
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
@@ -143,6 +144,7 @@ namespace UnityEngine
             pendingDestroy.Clear(); pendingScenes.Clear(); builders.Clear(); loadedScenes.Clear();
             PhysicsStep.contacts.Clear();
             Resources.Prefabs.Clear();
+            Advertisements.Advertisement.Deliver(true);
             activeScene = new Scene("");
             ctx = default;
             fixedAccumulator = 0f;
