@@ -51,10 +51,7 @@ public class Consola
                     return "";
                 case "resume": return Pulsar("Reanudar");
                 case "ok": return Pulsar(new[] { "OkLogro", "Entendido", "Continuar" }.FirstOrDefault(Visible) ?? "OkLogro");
-                case "restart":
-                    string r = Pulsar("JugarOtraVez");
-                    FrameLoop.RunFrame(Frame);
-                    return r;
+                case "restart": return Pulsar("JugarOtraVez");
                 case "state": return Estado();
                 case "quit": Terminado = true; return "";
                 default: return Ayuda;
@@ -105,6 +102,7 @@ public class Consola
         }
         GameObject go = Escenas.Botones[boton];
         go.GetComponent<EventTrigger>().OnPointerClick(Toque(Centro(go)));
+        FrameLoop.RunFrame(Frame);
         return "";
     }
 

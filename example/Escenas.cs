@@ -474,7 +474,8 @@ public static class Escenas
         // enemies start when the commander's landing is over
         enemigos.enabled = false;
         MiniTutorialController mini = gcObj.AddComponent<MiniTutorialController>();
-        gcObj.AddComponent<AdsManager>();
+        // the only rewarded ad of the game scene is the revive
+        Add<AdsManager>(gcObj, a => a.adType = AdsManager.AdType.revive);
         Add<ScoreController>(gcObj, s => s.scoreTxt = puntosTxt);
         gcObj.AddComponent<MissionController>();
         gcObj.AddComponent<AnalitycsController>();
