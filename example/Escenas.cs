@@ -164,7 +164,7 @@ public static class Escenas
         Mina("MinaPlasma", 50, 2f);
         Mina("MinaVeneno", 20, 2.5f);
         Pre("Portal", g => { Add<PortalManager>(g); Esfera(g, 0.8f); });
-        Pre("Tornado", g => { Add<TornadoEffect>(g); Esfera(g, 0.6f); });
+        Pre("Torbellino", g => { Add<TornadoEffect>(g); Esfera(g, 0.6f); });
         Pre("Orbitas", g =>
         {
             for (int i = 0; i < 3; i++)
@@ -339,7 +339,7 @@ public static class Escenas
         }),
         ["Sprint"] = g => Add<Sprint>(g, c => c.speedAddedPerLevel = 0.5f),
         ["StaticSpawner"] = g => Add<StaticSpawner>(g, c => { c.minePrefab = P("OrbeEstatico"); c.perLevel = 1; c.soundFX = Clip("estatico"); }),
-        ["Tornado"] = g => Add<Tornado>(g, c => { c.tornadoiPrefab = P("Tornado"); c.soundFX = Clip("tornado"); }),
+        ["Tornado"] = g => Add<Tornado>(g, c => { c.tornadoiPrefab = P("Torbellino"); c.soundFX = Clip("tornado"); }),
         ["AsaultUltimate"] = g => Add<AsaultUltimate>(g, c =>
         {
             c.projectilPrefab = P("Bala").GetComponent<Projectile>(); c.projectilSpeed = 4; c.damage = 20; c.soundFX = Clip("asalto");
@@ -473,6 +473,8 @@ public static class Escenas
         });
         // enemies start when the commander's landing is over
         enemigos.enabled = false;
+        // the clouds read their saved flag in Start, before the mini-tutorial turns them on
+        Add<CloudsControllers>(gcObj, c => c.cloudsArray = new[] { P("Nube") });
         MiniTutorialController mini = gcObj.AddComponent<MiniTutorialController>();
         // the only rewarded ad of the game scene is the revive
         Add<AdsManager>(gcObj, a => a.adType = AdsManager.AdType.revive);
@@ -504,7 +506,7 @@ public static class Escenas
             p.upTime = Clip("subida"); p.mineSFX = Clip("mina"); p.bombSFX = Clip("bomba"); p.tornadoFX = Clip("tornado"); p.staticOrbFX = Clip("orbe");
             p.FxCommanderGameObject = fxNivel;
             p.minePrefab = P("Mina"); p.minePlasmaPrefab = P("MinaPlasma"); p.minePoisonPrefab = P("MinaVeneno");
-            p.tornadoPrefab = P("Tornado"); p.staticOrbPrefab = P("OrbeEstatico"); p.explosionEffectPrefab = P("Explosion");
+            p.tornadoPrefab = P("Torbellino"); p.staticOrbPrefab = P("OrbeEstatico"); p.explosionEffectPrefab = P("Explosion");
         });
         Add<SkillsFX>(gcObj, s =>
         {
@@ -512,7 +514,6 @@ public static class Escenas
         });
         gcObj.AddComponent<EscenarioController>();
         gcObj.AddComponent<GameModeController>();
-        Add<CloudsControllers>(gcObj, c => c.cloudsArray = new[] { P("Nube") });
         ScreenManager pantallas = gcObj.AddComponent<ScreenManager>();
 
         gc.expSlider = exp;
