@@ -15,8 +15,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position;
-        public Vector2 delta;
-        public int pointerId;
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
     }
@@ -45,7 +43,6 @@ namespace UnityEngine.EventSystems
         {
             readonly List<Action<BaseEventData>> listeners = new List<Action<BaseEventData>>();
             public void AddListener(Action<BaseEventData> call) { listeners.Add(call); }
-            public void RemoveAllListeners() { listeners.Clear(); }
             public void Invoke(BaseEventData data) { foreach (var l in listeners.ToArray()) l(data); }
         }
 

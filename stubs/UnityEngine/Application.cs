@@ -18,9 +18,6 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        // Host-only: how many times the game asked to vibrate.
-        public static int VibrateCount { get; private set; }
-
-        public static void Vibrate() { VibrateCount++; System.Console.WriteLine("(vibrate)"); }
+        public static void Vibrate() { System.Console.WriteLine("(vibrate)"); }
     }
 }

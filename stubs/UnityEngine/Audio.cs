@@ -15,7 +15,6 @@ namespace UnityEngine
         [field: System.NonSerialized] public AudioClip lastPlayed { get; private set; }
 
         public void Play() { isPlaying = clip != null; lastPlayed = clip; }
-        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
     }
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
         internal static void EndFrame() { pressed.Clear(); }
 
         public static float GetAxis(string name) => axes.TryGetValue(name, out float v) ? v : 0f;
-        public static bool GetKey(KeyCode key) => pressed.Contains(key);
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
         public static bool GetKeyUp(KeyCode key) => pressed.Contains(key);
     }
