@@ -177,7 +177,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Destroy(obj, 0f);
         public static void Destroy(Object obj, float t) { if (!IsNull(obj)) FrameLoop.ScheduleDestroy(obj, t); }
         public static void DestroyObject(Object obj) => Destroy(obj, 0f);
-        public static void DestroyObject(Object obj, float t) => Destroy(obj, t);
 
         public static T FindObjectOfType<T>() where T : Object
         {
