@@ -82,8 +82,9 @@ public class Gun : MonoBehaviour
     private void CrearBala(Vector3 posicion, Quaternion rotacion)
     {
         Projectile bala = Instantiate(projectile, posicion, rotacion);
-        bala.setDamage(damage);
-        bala.setVelocity(muzzleVelocity);
+        // Las mejoras compradas (stats 3 y 4) se suman a lo que da el arma
+        bala.setDamage(damage + DEngine.instance.BulletDamage);
+        bala.setVelocity(muzzleVelocity + DEngine.instance.BuleetSpeedTravel);
         bala.missionController = missionController;
         if (PerkController.PERK_ONE_SHOT_ACTIVE)
         {

@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A tornado that moves forward and hits the enemies it touches; each level adds damage and
-/// duration.
+/// A tornado that moves forward and hits the enemies it touches; each level adds damage.
 /// </summary>
 public class TornadoEffect : MonoBehaviour
 {
@@ -10,14 +9,12 @@ public class TornadoEffect : MonoBehaviour
     public float damage = 5;
     public float damagePerLevel = 2;
     public float msActive = 4000;
-    public float msActivePerLevel = 1000;
 
     private int level;
 
-    // SetLevel is called right after Instantiate, so Start already sees the level.
     private void Start()
     {
-        Destroy(gameObject, (msActive + msActivePerLevel * level) / 1000);
+        Destroy(gameObject, msActive / 1000);
     }
 
     public void SetLevel(int level)

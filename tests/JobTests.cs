@@ -198,7 +198,7 @@ public class JobTests : Mundo
                 Transform bala = Todos<Projectile>().Last().transform;
                 Vector3 antes = bala.position;
                 FrameLoop.RunFrame(0.1f);
-                Assert.Equal(5 * 1.75f * 0.1f, Vector3.Distance(antes, bala.position), 3);
+                Assert.Equal((5 + 0.01f) * 1.75f * 0.1f, Vector3.Distance(antes, bala.position), 3);
                 break;
             case 23: Assert.Equal((187.5f, 187.5f), (Jugador.startingHealth, Juego.hpSlider.maxValue)); break;
             case 24: Assert.Equal(85, Juego.expSlider.maxValue); break;
@@ -572,12 +572,17 @@ public class JobTests : Mundo
     public void Job16_UpgradeStats_ReachTheNextRun()
     {
         Stat[] stats = Assets.Scripts.Engine.Data.CargarStats();
-        foreach (int id in new[] { 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1, 5, 5, 5, 5, 5, 5, 5, 5, 5 })
+        foreach (int id in new[] { 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1, 3, 5, 5, 5, 5, 5, 5, 5, 5, 5 })
             stats[id].AumentarNivel();
         Assert.Equal(3, Assets.Scripts.Engine.Data.CargarStats()[0].currentLevel);
         Arena();
         // health 100 + 20 of the character + 5 a level; speed 5 + 0.3 + 0.05 a level; cards every 3000 ms - 20 a level
         Assert.Equal((135f, 5.8f, 2800f), (Jugador.startingHealth, Jugador.speed, Uno<DeckController>().msBetweenCards));
+        // the main gun's bullets carry the bought damage: 13 of the gun + 2 a level (level 2)
+        EnemyIA zombie = Zombie(3, 0);
+        Gun.shoot = true;
+        Hasta(() => zombie.health < zombie.startingHealth, 2);
+        Assert.Equal(zombie.startingHealth - 17, zombie.health);
     }
 
     [Fact]

@@ -56,14 +56,14 @@ public class RuleTests : Mundo
         Assert.InRange(muertes, 8, 35);
     }
 
-    // The gun's bullets (13 for the first character) on a target: crits (chance 1% + the upgrade's 1%) deal 13 x
-    // (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance), 32 weak point (crits x3), 5 improved bullets
-    // (+30%, rounded down), 27 one shot.
+    // The gun's bullets (13 for the first character + the damage upgrade's 2) on a target: crits (chance 1% + the
+    // upgrade's 1%) deal 15 x (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance), 32 weak point (crits
+    // x3), 5 improved bullets (+30%, rounded down), 27 one shot.
     [Theory]
-    [InlineData("", 13, 46.8f, 0, 8)]
-    [InlineData("22", 13, 46.8f, 35, 65)]
-    [InlineData("22,32", 13, 39, 35, 65)]
-    [InlineData("5", 16, 57.6f, 0, 8)]
+    [InlineData("", 15, 54, 0, 8)]
+    [InlineData("22", 15, 54, 35, 65)]
+    [InlineData("22,32", 15, 45, 35, 65)]
+    [InlineData("5", 19, 68.4f, 0, 8)]
     [InlineData("27,22", 99999, 99999, 100, 100)]
     public void GunBullets_CritsPerksAndOneShot(string perks, float normal, float critico, int minCriticos, int maxCriticos)
     {
