@@ -348,4 +348,17 @@ public class RuleTests : Mundo
             Assert.True(Abierto(Juego.endGamePanelController));
         }
     }
+
+    // The menu's share, rate and more-games calls, as the phone build makes them.
+    [Fact]
+    public void ShareRateAndMoreGames_AskThePhone()
+    {
+        CrossPlataformFunctions.ShareApp("Share", "text");
+        Assert.Contains("startActivity: chooser for action ACTION_SEND, type text/plain, extras EXTRA_SUBJECT=Title, "
+            + "EXTRA_TEXT=I just killed some zombies, will you help me?", Salida);
+        CrossPlataformFunctions.RateApp();
+        Assert.Contains("OpenURL: market://details?id=", Salida);
+        CrossPlataformFunctions.MoreGames();
+        Assert.Contains("/store/apps/developer?id=", Salida);
+    }
 }
