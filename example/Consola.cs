@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using TMPro;
 using UnityEngine;
@@ -21,7 +20,7 @@ public class Consola
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     public const string Ayuda = "commands: wait S | move X Z | card N | drag N | ultimate | perk N | revive | giveup |"
-        + " ad finished|skipped|failed|none | tap | escape | resume | ok | restart | state | quit";
+        + " ad finished|skipped|failed|none | tap | escape | resume | ok | restart | pad X Y | button | state | quit";
 
     // Runs one command line and returns what it has to say (Debug.Log lines print on their own while frames run).
     public string Ejecutar(string linea)
@@ -52,6 +51,14 @@ public class Consola
                 case "resume": return Pulsar("Reanudar");
                 case "ok": return Pulsar(new[] { "OkLogro", "Entendido", "Continuar" }.FirstOrDefault(Visible) ?? "OkLogro");
                 case "restart": return Pulsar("JugarOtraVez");
+                case "pad":
+                    Input.SetAxis("Horizontal", Mathf.Clamp(Num(p, 1), -1, 1));
+                    Input.SetAxis("Vertical", Mathf.Clamp(Num(p, 2), -1, 1));
+                    return "";
+                case "button":
+                    Input.PressKey(KeyCode.JoystickButton0);
+                    FrameLoop.RunFrame(Frame);
+                    return "";
                 case "state": return Estado();
                 case "quit": Terminado = true; return "";
                 default: return Ayuda;
@@ -286,13 +293,19 @@ public class Consola
         s.Append("missions:");
         foreach (Mission m in MissionsSingleton.Instance.missions.Where(m => m.activa).OrderBy(m => m.posicion))
         {
-            s.Append("  [" + string.Format(m.title, m.cantidadACompletar) + " " + m.cantidadCompletada + "/" + m.cantidadACompletar + "]");
+            s.Append("  [" + m.descriptionToShow + " " + m.cantidadCompletada + "/" + m.cantidadACompletar + "]");
         }
         s.AppendLine();
         TutorialManager guia = UnityEngine.Object.FindObjectOfType<TutorialManager>();
         if (guia != null)
         {
             s.AppendLine("tutorial step " + guia.currentStep + ": " + guia.textoUI.text);
+        }
+        JoystickCursor cursor = UnityEngine.Object.FindObjectOfType<JoystickCursor>();
+        if (cursor.cursorImage.gameObject.activeSelf)
+        {
+            Vector2 punto = ((RectTransform)cursor.transform).anchoredPosition;
+            s.AppendFormat(Inv, "gamepad cursor at {0:0}, {1:0}\n", punto.x, punto.y);
         }
         AnimatorUIManager toast = UnityEngine.Object.FindObjectOfType<AnimatorUIManager>();
         if (toast != null && toast.toastText.text != "")
@@ -310,13 +323,12 @@ public class Consola
         {
             PerkSelectManager panel = gc.perkGroup.GetComponentInChildren<PerkSelectManager>();
             // the talent icons (their art is missing here, so their names stand for them)
-            var ofrecidos = (Perk[])typeof(PerkSelectManager).GetField("perksOfrecidos", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(panel);
             var nombres = new List<string>();
             for (int i = 0; i < panel.imagenesPerks.Length; i++)
             {
                 if (panel.imagenesPerks[i].gameObject.activeSelf)
                 {
-                    nombres.Add((i + 1) + " " + (ofrecidos?[i] != null ? ofrecidos[i].title : "?"));
+                    nombres.Add((i + 1) + " " + panel.perksOfrecidos[i].title);
                 }
             }
             abiertos.Add("TALENTS: " + string.Join(", ", nombres) + (panel.tituloText.text != "" ? " (shown: " + panel.tituloText.text + ")" : ""));

@@ -331,7 +331,7 @@ public static class Escenas
         }),
         ["RapidFire"] = g => Add<RapidFire>(g, c => { c.msBetweenShootsInRapidFirePerLevel = 10; c.audioFX = Clip("rafaga"); }),
         ["Reflex"] = g => Add<Reflex>(g, c => { c.slowTimeFX = Clip("lento"); c.UpTimeFX = Clip("rapido"); }),
-        ["Shield"] = g => Add<Shield>(g, c => { c.msShieldActive = 5000; c.shieldFX = P("FxEscudo"); c.soundFX = Clip("escudo"); }),
+        ["Shield"] = g => Add<Shield>(g, c => { c.shieldFX = P("FxEscudo"); c.soundFX = Clip("escudo"); }),
         ["SpiralShoot"] = g => Add<SpiralShoot>(g, c =>
         {
             c.totalProjectiles = 36; c.totalProjectilesPêrLevel = 6; c.projectilPrefab = P("Bala").GetComponent<Projectile>();
@@ -344,11 +344,11 @@ public static class Escenas
         {
             c.projectilPrefab = P("Bala").GetComponent<Projectile>(); c.projectilSpeed = 4; c.damage = 20; c.soundFX = Clip("asalto");
         }),
-        ["HeavyUltimate"] = g => Add<HeavyUltimate>(g, c => { c.msRapidFireActive = 5000; c.audioFX = Clip("pesado"); }),
+        ["HeavyUltimate"] = g => Add<HeavyUltimate>(g, c => c.audioFX = Clip("pesado")),
         ["ScoutUltimate"] = g =>
         {
             g.AddComponent<AudioSource>();
-            Add<ScoutUltimate>(g, c => { c.msSprintActive = 5000; c.bloodEffectPrefab = P("CharcoSangre"); });
+            Add<ScoutUltimate>(g, c => c.bloodEffectPrefab = P("CharcoSangre"));
         },
         ["SniperUltimate"] = g => Add<SniperUltimate>(g, c =>
         {

@@ -10,13 +10,16 @@ public static class Program
     public static int Main(string[] args)
     {
         bool tutorial = args.Length > 0 && args[0] == "tutorial";
-        int[] numeros = args.Skip(1).Select(a => int.TryParse(a, out int n) ? n : -1).ToArray();
-        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1)))
+        int[] numeros = args.Skip(1).Select(a => int.TryParse(a, out int n) && n >= 0 ? n : -1).ToArray();
+        Escenas.Registrar();
+        // the menu offers only modes 0-8, characters 0-3 and the cards the game has
+        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1) || numeros.Take(1).Any(modo => modo > 8)
+            || numeros.Skip(1).Take(1).Any(personaje => personaje > 3)
+            || numeros.Skip(2).Any(id => !CardsSinlgeton.Instance.cards.Any(carta => carta.idCard == id))))
         {
             Console.WriteLine("usage: game [mode 0-8] [character 0-3] [card ids, mode 3] | tutorial");
             return 1;
         }
-        Escenas.Registrar();
         if (!tutorial)
         {
             GameModeController.modoSeleccionado = numeros.Length > 0 ? numeros[0] : GameModeController.MODO_NORMAL;

@@ -23,7 +23,8 @@ public class PerkSelectManager : MonoBehaviour
     public event Action perkEnable;
     public event Action perkSelected;
 
-    private Perk[] perksOfrecidos;
+    [HideInInspector]
+    public Perk[] perksOfrecidos;
     private Perk perkElegido;
     private PerkController perkController;
     private GameController gameController;

@@ -53,6 +53,16 @@ public class JobTests : Mundo
     }
 
     [Fact]
+    public void Job01_TheStartRefusesAModeCharacterOrCardTheMenuDoesNotOffer()
+    {
+        foreach (string orden in new[] { "game 9", "game 1 7", "game 3 0 14 15 16 17 23" })
+        {
+            Assert.Equal(1, Program.Main(orden.Split(' ')));
+        }
+        Assert.Contains("usage: game [mode 0-8]", Salida);
+    }
+
+    [Fact]
     public void Job02_Joystick_MovesTheCommanderInsideTheArena()
     {
         Arena();
@@ -718,16 +728,16 @@ public class JobTests : Mundo
         JoystickCursor cursor = Uno<JoystickCursor>();
         Transform boton = Escenas.Botones["Reanudar"].transform;
         Assert.False(cursor.cursorImage.gameObject.activeSelf);
-        Input.SetAxis("Vertical", -10);
-        Hasta(() => cursor.transform.position.y <= boton.position.y, 1);
-        Input.SetAxis("Vertical", 0);
+        Orden("pad 0 -1");
+        Hasta(() => cursor.transform.position.y <= boton.position.y, 7);
+        Orden("pad 0 0");
         Assert.True(cursor.cursorImage.gameObject.activeSelf);
-        Input.PressKey(KeyCode.JoystickButton0);
-        FrameLoop.RunFrame(Consola.Frame);
+        Orden("button");
         Assert.True(!Abierto(Juego.pauseMenuObject) && Time.timeScale == 1);
-        Input.SetAxis("Horizontal", -5000);
-        FrameLoop.RunFrame(Consola.Frame);
-        Input.SetAxis("Horizontal", 0);
+        ((RectTransform)cursor.transform).anchoredPosition = new Vector2(10, 500);
+        Orden("pad -1 0");
+        Esperar(1);
+        Orden("pad 0 0");
         Assert.Equal(0, ((RectTransform)cursor.transform).anchoredPosition.x);
     }
 

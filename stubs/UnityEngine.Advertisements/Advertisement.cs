@@ -1,5 +1,6 @@
 // Plain stand-in for the Unity Ads service, written from the game's calls (not the vendor's code). The ad service is not
-// rebuilt: no ad is shown; the host chooses how the next ad ends (host-only API: NextResult; null = no ad ready).
+// rebuilt: no ad is shown; the host chooses how ads end from then on (host-only API: NextResult, kept until the host
+// changes it; null = no ad ready).
 using System;
 
 namespace UnityEngine.Advertisements
