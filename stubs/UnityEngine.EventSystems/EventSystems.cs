@@ -1,5 +1,5 @@
-// Plain stand-ins for Unity's UI event system types (event data, raycast result, EventTrigger and the pointer, drag and
-// drop handler interfaces), written from the game's calls (not the vendor's code). The host sends the events.
+// Plain stand-ins for Unity's UI event system types (event data, raycast result, EventTrigger and the pointer and drag
+// handler interfaces), written from the game's calls (not the vendor's code). The host sends the events.
 using System;
 using System.Collections.Generic;
 
@@ -31,13 +31,11 @@ namespace UnityEngine.EventSystems
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
 
-    public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4, BeginDrag = 13, Drag = 5, EndDrag = 14, Drop = 6 }
+    public enum EventTriggerType { PointerClick = 4 }
 
     // Runs the callbacks of its entries for the event the host (or a script) sends to it.
-    public class EventTrigger : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler,
-        IBeginDragHandler, IDragHandler, IEndDragHandler, IDropHandler
+    public class EventTrigger : MonoBehaviour, IPointerClickHandler
     {
         public class TriggerEvent
         {
@@ -63,11 +61,5 @@ namespace UnityEngine.EventSystems
         }
 
         public virtual void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick, eventData); }
-        public virtual void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
-        public virtual void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
-        public virtual void OnBeginDrag(PointerEventData eventData) { Execute(EventTriggerType.BeginDrag, eventData); }
-        public virtual void OnDrag(PointerEventData eventData) { Execute(EventTriggerType.Drag, eventData); }
-        public virtual void OnEndDrag(PointerEventData eventData) { Execute(EventTriggerType.EndDrag, eventData); }
-        public virtual void OnDrop(PointerEventData eventData) { Execute(EventTriggerType.Drop, eventData); }
     }
 }
