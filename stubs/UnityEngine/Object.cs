@@ -30,14 +30,6 @@ namespace UnityEngine
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         // ---- Instantiate ----
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            Transform t = TransformOf(original);
-            return Copy(original, null, t.position, t.rotation, true);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
         {
             Transform t = TransformOf(original);
