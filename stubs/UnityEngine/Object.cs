@@ -2,7 +2,6 @@
 // references inside it), deferred Destroy, FindObjectOfType, and "destroyed counts as null".
 // Not Unity's source; written from the game's calls.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -98,7 +97,7 @@ namespace UnityEngine
             return go;
         }
 
-        // Game scripts: the fields Unity serializes (public or [SerializeField], not [NonSerialized], no delegates).
+        // Game scripts: the fields Unity serializes (public, not [NonSerialized], no delegates).
         // Engine stand-in components: all their fields except [NonSerialized] (the engine keeps its own state).
         static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
@@ -109,58 +108,30 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (NotSerialized(f) || f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (!engine && !f.IsPublic && !HasAttribute(f, "SerializeField")) continue;
+                    if (!engine && !f.IsPublic) continue;
                     if (!engine && !Serialized(f.FieldType)) continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map));
                 }
             }
         }
 
         static bool NotSerialized(FieldInfo f) => f.IsDefined(typeof(NonSerializedAttribute), false);
-        static bool IsSerializable(Type t) => t.IsDefined(typeof(SerializableAttribute), false);
-
-        // a [Serializable] class of the game's own (not .NET's collections, not the engine's)
-        static bool GameValueClass(Type t) => t.IsClass && !t.IsGenericType && IsSerializable(t)
-            && t.Assembly != typeof(Object).Assembly && !(t.Namespace ?? "").StartsWith("System");
-
-        static bool HasAttribute(FieldInfo f, string name)
-        {
-            foreach (var a in f.GetCustomAttributesData()) if (a.AttributeType.Name == name || a.AttributeType.Name == name + "Attribute") return true;
-            return false;
-        }
 
         static bool Serialized(Type t)
         {
             if (t.IsArray) return Serialized(t.GetElementType());
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
-            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-                || GameValueClass(t);
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t);
         }
 
-        static object CopyValue(object v, Dictionary<object, object> map, int depth)
+        static object CopyValue(object v, Dictionary<object, object> map)
         {
             if (v == null || v is string || v.GetType().IsValueType) return v;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             if (v is Array a)
             {
                 var na = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, depth), i);
+                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map), i);
                 return na;
-            }
-            if (v is IList list && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var nl = (IList)Activator.CreateInstance(v.GetType());
-                foreach (object e in list) nl.Add(CopyValue(e, map, depth));
-                return nl;
-            }
-            if (GameValueClass(v.GetType()) && depth < 10)
-            {
-                // a [Serializable] class of the game is kept by value in Unity: copy it
-                object n = Activator.CreateInstance(v.GetType(), true);
-                foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
-                    if (!NotSerialized(f) && !f.IsInitOnly && (f.IsPublic || HasAttribute(f, "SerializeField")) && Serialized(f.FieldType))
-                        f.SetValue(n, CopyValue(f.GetValue(v), map, depth + 1));
-                return n;
             }
             return v;
         }
