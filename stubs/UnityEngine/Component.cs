@@ -17,7 +17,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() => gameObjectField.GetComponentInChildren<T>(false);
         public T GetComponentInChildren<T>(bool includeInactive) => gameObjectField.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => gameObjectField.GetComponentsInChildren<T>(false);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => gameObjectField.GetComponentsInChildren<T>(includeInactive);
     }
 
     public class Behaviour : Component
