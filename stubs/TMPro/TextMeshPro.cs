@@ -7,7 +7,6 @@ namespace TMPro
     public class TextMeshProUGUI : MonoBehaviour
     {
         public string text = "";
-        public Color color = Color.white;
 
         public void SetText(string sourceText) { text = sourceText; }
     }
