@@ -6,7 +6,7 @@ using UnityEngine;
 namespace CloudOnce
 {
     // How a value is merged with the cloud copy; there is no cloud copy here, so it is only kept.
-    public enum PersistenceType { Latest, Highest, Lowest }
+    public enum PersistenceType { Latest, Highest }
 
     public static class Cloud
     {

@@ -9,9 +9,7 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezePositionY = 4, FreezeRotation = 112
     }
 
     public class Rigidbody : Component
@@ -26,9 +24,7 @@ namespace UnityEngine
         {
             Vector3 v = velocity;
             if (useGravity) v.y -= 9.81f * dt;
-            if ((constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
             if ((constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
-            if ((constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
             velocity = v;
             if (v.sqrMagnitude > 0f) transform.position += v * dt;
         }
