@@ -38,6 +38,5 @@ namespace UnityEngine
 
     public struct LayerMask
     {
-        public int value;
     }
 }
