@@ -17,7 +17,8 @@ public class RuleTests : Mundo
     public void DamageTaken_ModeThenResistThenThickSkin(int modo, bool pielGruesa, float dano)
     {
         Arena(modo);
-        PerkController.PERK_LESS_DAMAGE_ACTIVE = pielGruesa;
+        if (pielGruesa)
+            De<PerkController>().ApplyPerk(14);
         float antes = Jugador.health;
         Jugador.OnTakeDamage(10);
         Assert.Equal(dano, antes - Jugador.health, 3);
@@ -28,7 +29,8 @@ public class RuleTests : Mundo
     public void Evasion_SkipsAboutOneHitInSix_SemiGod_NoDamageButSometimesDeath()
     {
         Arena();
-        PerkController.PERK_EVADE_ATTACK_ACTIVE = true;
+        PerkController perks = De<PerkController>();
+        perks.ApplyPerk(8);
         int heridas = 0;
         for (int i = 0; i < 300; i++)
         {
@@ -39,8 +41,8 @@ public class RuleTests : Mundo
         Assert.InRange(300 - heridas, 30, 70);
         Assert.Equal(heridas, Cuentas.injuredTimes);
 
-        PerkController.PERK_EVADE_ATTACK_ACTIVE = false;
-        PerkController.PERK_SEMI_GOD_ACTIVE = true;
+        perks.ReiniciarPerks();
+        perks.ApplyPerk(36);
         Jugador.health = 100;
         int muertes = 0;
         for (int i = 0; i < 300; i++)
@@ -96,8 +98,10 @@ public class RuleTests : Mundo
     public void ExperienceGained_PerksModeThenUpgrade(int modo, bool sabio, bool unMinutoMas, float barra)
     {
         Arena(modo);
-        PerkController.PERK_MORE_EXP_ACTIVE = sabio;
-        PerkController.PERK_ONE_MORE_MIN_ACTIVE = unMinutoMas;
+        if (sabio)
+            De<PerkController>().ApplyPerk(21);
+        if (unMinutoMas)
+            De<PerkController>().ApplyPerk(26);
         Juego.AumentarExperiencia(10);
         Esperar(2.1f);
         Assert.Equal(barra, Juego.expSlider.value, 3);
@@ -125,7 +129,8 @@ public class RuleTests : Mundo
     {
         Jugar(modo, aterrizar: false);
         Enemigos.msBetweenSpawns = msBase;
-        PerkController.PERK_LESS_ENEMIES_ACTIVE = menosEnemigos;
+        if (menosEnemigos)
+            De<PerkController>().ApplyPerk(15);
         Hasta(() => Gun.shoot, 3);
         Gun.shoot = false;
         var momentos = new List<float>();
@@ -158,11 +163,7 @@ public class RuleTests : Mundo
         Arena(modo);
         foreach (string p in perks.Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
-            switch (p)
-            {
-                case "7": PerkController.PERK_DIE_FOR_GOLD_ACTIVE = true; break;
-                default: De<PerkController>().ApplyPerk(int.Parse(p)); break;
-            }
+            De<PerkController>().ApplyPerk(int.Parse(p));
         }
         ScoreController puntos = De<ScoreController>();
         puntos.totalScore = 3000;
@@ -309,7 +310,8 @@ public class RuleTests : Mundo
     public void DeathOrder_NoReviveThenRevivePerkThenTheAd(bool perkRevivir, bool noRevivir, string dialogo)
     {
         Arena();
-        PerkController.PERK_REVIVE_ACTIVE = perkRevivir;
+        if (perkRevivir)
+            De<PerkController>().ApplyPerk(34);
         PerkController.NO_REVIVIR = noRevivir;
         Jugador.OnTakeDamage(999);
         Esperar(2.1f);
