@@ -170,6 +170,8 @@ public class JobTests : Mundo
             Assert.True(Time.timeScale > 0.5f);
             return;
         }
+        if (perk == 35)
+            UnityEngine.Random.InitState(6); // the roll of perk 35 then comes out 5 of 0-5: death
         De<PerkController>().ApplyPerk(perk);
         Esperar(0.1f);
         switch (perk)
@@ -223,7 +225,7 @@ public class JobTests : Mundo
                 Esperar(4);
                 Assert.Equal(66, Jugador.health);
                 break;
-            case 35: Assert.True(Jugador.isDead && PerkController.NO_REVIVIR || Jugador.health == Jugador.startingHealth); break;
+            case 35: Assert.True(Jugador.isDead && PerkController.NO_REVIVIR && Jugador.health == 50); break;
             case 37: Assert.Equal(0.8f, Time.timeScale); break;
             case 38: Gun.shoot = true; Assert.Equal(3, BalasDelDisparo()); break;
             case 39: Assert.Single(Todos<TornadoEffect>()); break;
@@ -731,6 +733,9 @@ public class JobTests : Mundo
     {
         Guardar("CloudOnce.NubesMostradas", 1);
         Arena();
+        // the music fades in over its first 4 s
+        AudioSource musica = Juego.musicAS;
+        Assert.InRange(musica.volume, 0.2f, 0.5f);
         Transform camara = Uno<CameraMoveTest>().transform;
         float z = camara.position.z;
         Orden("move 0 1");
@@ -739,7 +744,6 @@ public class JobTests : Mundo
         Esperar(1.5f);
         Assert.True(camara.position.z < z - 1.5f);
         Assert.InRange(camara.position.y, 8, 8.1f);
-        AudioSource musica = Juego.musicAS;
         Assert.True(musica.volume > 0.99f);
 
         Hasta(() => Todos<CloudTrigger>().Length > 0, 15);
