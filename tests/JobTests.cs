@@ -778,7 +778,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job24_AreaEffects_HitSlowAndLevelBonus()
+    public void Job24_AreaEffects_HitWithOrWithoutTheHitAnimation_AndSlow()
     {
         Arena();
         EnemyIA zombie = Zombie(3, 0);
@@ -788,13 +788,14 @@ public class JobTests : Mundo
         Animator modelo = zombie.GetComponentInChildren<Animator>();
         GameObject Poner(string prefab) => Object.Instantiate(Escenas.P(prefab), zombie.transform.position, Quaternion.identity);
 
+        // the level bonus the cards hand on is Job06's (StaticSpawner, Novas); here what the areas do to an enemy
         GameObject orbe = Poner("OrbeEstatico");
-        orbe.GetComponent<ColliderDamage>().perLevel = 2;
         modelo.SetBool("TakenDamage", true);
         Esperar(0.1f);
-        Assert.Equal((990f, true), (zombie.health, modelo.GetBool("TakenDamage")));
+        Assert.Equal((992f, true), (zombie.health, modelo.GetBool("TakenDamage")));
         Object.Destroy(orbe);
 
+        // the nova as the card makes it (Hit), then the two kinds that no card of the start makes
         foreach (ColliderScale.Type tipo in new[] { ColliderScale.Type.Hit, ColliderScale.Type.HitAnimation, ColliderScale.Type.Slow })
         {
             float vida = zombie.health;

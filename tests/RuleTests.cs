@@ -55,9 +55,9 @@ public class RuleTests : Mundo
         Assert.InRange(muertes, 8, 35);
     }
 
-    // The gun's bullets (13 for the first character) on a target: crits (chance 1% + the upgrade's 1%) deal 13 x
-    // (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance), 32 weak point (crits x3), 5 improved bullets
-    // (+30%, rounded down), 27 one shot.
+    // The gun's bullets (13 for the first character) on a zombie, made whole after each hit: crits (chance 1% + the
+    // upgrade's 1%) deal 13 x (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance), 32 weak point (crits x3),
+    // 5 improved bullets (+30%, rounded down), 27 one shot.
     [Theory]
     [InlineData("", 13, 46.8f, 0, 8)]
     [InlineData("22", 13, 46.8f, 35, 65)]
@@ -72,20 +72,19 @@ public class RuleTests : Mundo
         {
             De<PerkController>().ApplyPerk(int.Parse(p));
         }
-        var diana = new GameObject("Diana", typeof(SphereCollider)).AddComponent<Diana>();
-        diana.tag = "Enemy";
-        diana.transform.position = new Vector3(0, 0.5f, 3);
+        EnemyIA zombie = Zombie(0, 3);
+        var golpes = new List<float>();
+        zombie.OnDamageTaken += () =>
+        {
+            golpes.Add(zombie.startingHealth - zombie.health);
+            zombie.health = zombie.startingHealth;
+        };
+        Esperar(0.05f);
+        zombie.dontMove = true;
         Gun.msBetweenShoots = 30;
-        Hasta(() => diana.golpes.Count >= 100, 10);
-        Assert.All(diana.golpes, g => Assert.True(Math.Abs(g - normal) < 0.01f || Math.Abs(g - critico) < 0.01f, g + ""));
-        Assert.InRange(diana.golpes.Take(100).Count(g => Math.Abs(g - critico) < 0.01f), minCriticos, maxCriticos);
-    }
-
-    class Diana : MonoBehaviour, IDamageble
-    {
-        public List<float> golpes = new List<float>();
-        public void OnTakeDamage(float damage) => golpes.Add(damage);
-        public void OnTakeDamageWithoutAnimation(float damage) => golpes.Add(damage);
+        Hasta(() => golpes.Count >= 100, 10);
+        Assert.All(golpes, g => Assert.True(Math.Abs(g - normal) < 0.01f || Math.Abs(g - critico) < 0.01f, g + ""));
+        Assert.InRange(golpes.Take(100).Count(g => Math.Abs(g - critico) < 0.01f), minCriticos, maxCriticos);
     }
 
     // 10 experience from 1 on the bar: +40% (perk 21, rounded down), x2 (perk 26), x2 (mode 8), then the
