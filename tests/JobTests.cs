@@ -394,8 +394,14 @@ public class JobTests : Mundo
         Assert.Equal(125 - 10 * 0.99f, Jugador.health);
         Jugador.SetShield(false);
 
-        Jugador.OnTakeDamage(999);
+        // 100 less the upgrade's 1% leaves exactly 0: death, once; a dead commander takes no more hits
+        int muertes = 0;
+        Jugador.OnDeath += () => muertes++;
+        Jugador.health = 99;
+        Jugador.OnTakeDamage(100);
         Assert.True(Jugador.isDead && !Gun.shoot && !Enemigos.spawnEnemys);
+        Jugador.OnTakeDamage(50);
+        Assert.Equal(1, muertes);
         Esperar(2.1f);
         Assert.True(Abierto(Juego.dialogRevive.gameObject) && Time.timeScale == 0);
         Orden("revive");
