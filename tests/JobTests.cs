@@ -329,9 +329,13 @@ public class JobTests : Mundo
         Assert.Equal(vida, Jugador.startingHealth);
         SpecialSkillController especial = De<SpecialSkillController>();
         De<PerkController>().ApplyPerk(9);
-        for (int i = 0; i < 5; i++)
-            Zombie(3, i - 2).OnTakeDamage(999);
-        Esperar(0.1f);
+        void CincoMuertes()
+        {
+            for (int i = 0; i < 5; i++)
+                Zombie(3, i - 2).OnTakeDamage(999);
+            Esperar(0.1f);
+        }
+        CincoMuertes();
         Assert.Equal(1, especial.specialSkillSlider.value);
         float velocidad = Jugador.speed;
         Assert.Equal("used " + CardsSinlgeton.Instance.RecuperarHabilidadEspecial(personaje).title, Orden("ultimate"));
@@ -347,6 +351,9 @@ public class JobTests : Mundo
         Esperar(0.1f);
         Assert.Equal((0f, 0, Gun.initialmsBetweenShoots, velocidad),
             (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount, Gun.msBetweenShoots, Jugador.speed));
+        // the used ultimate opens the bar again: a second fill
+        CincoMuertes();
+        Assert.Equal((1f, 1), (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount));
     }
 
     [Theory]
