@@ -538,7 +538,8 @@ public class JobTests : Mundo
     [Fact]
     public void Job14_FirstGameTutorial_23Steps_ThenANewGame()
     {
-        Jugar(escena: "Tutorial", aterrizar: false);
+        // a mode other than the follow-up game's, as a menu may leave it
+        Jugar(GameModeController.MODO_CRAZY, escena: "Tutorial", aterrizar: false);
         TutorialManager guia = Uno<TutorialManager>();
         Esperar(3.5f);
         Assert.True(Abierto(guia.TutorialGameObject) && guia.currentStep == 0);
@@ -551,6 +552,8 @@ public class JobTests : Mundo
             Orden(guion[i]);
             Hasta(() => guia.currentStep == pasos[i], guion[i] == "" ? 8 : 0.3f);
             Esperar(0.25f);
+            // the gun shoots between steps 6 and 7 only
+            Assert.Equal(pasos[i] == 6, Gun.enabled);
             if (pasos[i] == 3)
                 Orden("move 0 0");
         }
@@ -558,6 +561,7 @@ public class JobTests : Mundo
         Orden("tap");
         Esperar(0.1f);
         Assert.True(Uno<TutorialManager>() == null && Uno<DeckController>() != null);
+        Assert.Equal(GameModeController.MODO_NORMAL, GameModeController.modoSeleccionado);
         Assert.Contains("Analytics: Tutorial {PasoTutorial=23}", Salida);
     }
 
