@@ -186,8 +186,15 @@ public class JobTests : Mundo
             case 2: Esperar(5.1f); Assert.True(Juego.expSlider.value > 20); break;
             case 6:
                 Assert.Equal(1, Jugador.health);
+                // three level-ups, a talent chosen after each
+                foreach (string nivel in new[] { "2", "3", "4" })
+                {
+                    Hasta(() => Abierto(Juego.perkGroup) && Time.timeScale == 0, 8);
+                    Assert.Equal(nivel, Juego.expText.text);
+                    Orden("perk 1");
+                }
                 Esperar(2.1f);
-                Assert.Equal("2", Juego.expText.text);
+                Assert.Equal("4", Juego.expText.text);
                 break;
             case 10: Assert.Equal(50 + 62.5f, Jugador.health); break;
             case 12: Assert.True(zombie.isDead); break;
@@ -206,6 +213,9 @@ public class JobTests : Mundo
             case 24: Assert.Equal(85, Juego.expSlider.maxValue); break;
             case 25: Assert.Equal(velocidad + 0.4f, Jugador.speed); break;
             case 26:
+                // a kill scores double for the minute, then death without revive
+                zombie.OnTakeDamage(9999);
+                Assert.Equal(200, De<ScoreController>().totalScore);
                 Assert.True(PerkController.NO_REVIVIR);
                 FrameLoop.RunFrame(60);
                 Esperar(0.5f);
