@@ -481,7 +481,16 @@ public class JobTests : Mundo
                 Hasta(() => Enemigos.GetAllEnemies().Length > 0, 5);
                 Assert.InRange(Time.timeSinceLevelLoad - inicio, modo == 0 ? 3.9f : 1.9f, modo == 0 ? 4.1f : 2.1f);
                 break;
-            case 2: Assert.Equal(250, Jugador.startingHealth); break;
+            case 2:
+                Assert.Equal(250, Jugador.startingHealth);
+                // cards come at half the interval: two gaps fill 2980 / 2 ms apart
+                Object.Destroy(Cartas[0].gameObject);
+                Object.Destroy(Cartas[1].gameObject);
+                Hasta(() => Cartas.Count == 4, 3);
+                float primera = Time.timeSinceLevelLoad;
+                Hasta(() => Cartas.Count == 5, 3);
+                Assert.InRange(Time.timeSinceLevelLoad - primera, 1.45f, 1.55f);
+                break;
             case 3: Assert.All(Cartas, c => Assert.Contains(Titulo(c), "Cross Shot|Immune|Mass Hold|Sprint|Reflex".Split('|'))); break;
             case 5:
                 Assert.Equal(125 * 1.25f, Jugador.startingHealth);
