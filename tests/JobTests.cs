@@ -249,6 +249,13 @@ public class JobTests : Mundo
         Elegir(0, 1, 2, 6, 10);
         Jugar(GameModeController.MODO_CARD_PICKER);
         Assert.Equal(new[] { "0", "1", "2", "3", "4" }, Cartas.Select(c => c.name));
+        // two taps more than the double tap's 0.5 s apart use nothing
+        Draggable ultima = Cartas[4].GetComponent<Draggable>();
+        ultima.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Esperar(0.6f);
+        ultima.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Esperar(0.1f);
+        Assert.Equal(5, Cartas.Count);
         Assert.StartsWith("used ", Orden("card 1"));
         Assert.StartsWith("used ", Orden("drag 3"));
         Esperar(0.1f);
