@@ -180,6 +180,8 @@ public class JobTests : Mundo
             Assert.True(Time.timeScale > 0.5f);
             return;
         }
+        if (perk == 35)
+            UnityEngine.Random.InitState(6); // the roll of perk 35 then comes out 5 of 0-5: death
         De<PerkController>().ApplyPerk(perk);
         Esperar(0.1f);
         switch (perk)
@@ -194,8 +196,15 @@ public class JobTests : Mundo
             case 2: Esperar(5.1f); Assert.True(Juego.expSlider.value > 20); break;
             case 6:
                 Assert.Equal(1, Jugador.health);
+                // three level-ups, a talent chosen after each
+                foreach (string nivel in new[] { "2", "3", "4" })
+                {
+                    Hasta(() => Abierto(Juego.perkGroup) && Time.timeScale == 0, 8);
+                    Assert.Equal(nivel, Juego.expText.text);
+                    Orden("perk 1");
+                }
                 Esperar(2.1f);
-                Assert.Equal("2", Juego.expText.text);
+                Assert.Equal("4", Juego.expText.text);
                 break;
             case 10: Assert.Equal(50 + 62.5f, Jugador.health); break;
             case 12: Assert.True(zombie.isDead); break;
@@ -214,6 +223,9 @@ public class JobTests : Mundo
             case 24: Assert.Equal(85, Juego.expSlider.maxValue); break;
             case 25: Assert.Equal(velocidad + 0.4f, Jugador.speed); break;
             case 26:
+                // a kill scores double for the minute, then death without revive
+                zombie.OnTakeDamage(9999);
+                Assert.Equal(200, De<ScoreController>().totalScore);
                 Assert.True(PerkController.NO_REVIVIR);
                 FrameLoop.RunFrame(60);
                 Esperar(0.5f);
@@ -233,7 +245,7 @@ public class JobTests : Mundo
                 Esperar(4);
                 Assert.Equal(66, Jugador.health);
                 break;
-            case 35: Assert.True(Jugador.isDead && PerkController.NO_REVIVIR || Jugador.health == Jugador.startingHealth); break;
+            case 35: Assert.True(Jugador.isDead && PerkController.NO_REVIVIR && Jugador.health == 50); break;
             case 37: Assert.Equal(0.8f, Time.timeScale); break;
             case 38: Gun.shoot = true; Assert.Equal(3, BalasDelDisparo()); break;
             case 39: Assert.Single(Todos<TornadoEffect>()); break;
@@ -247,6 +259,13 @@ public class JobTests : Mundo
         Elegir(0, 1, 2, 6, 10);
         Jugar(GameModeController.MODO_CARD_PICKER);
         Assert.Equal(new[] { "0", "1", "2", "3", "4" }, Cartas.Select(c => c.name));
+        // two taps more than the double tap's 0.5 s apart use nothing
+        Draggable ultima = Cartas[4].GetComponent<Draggable>();
+        ultima.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Esperar(0.6f);
+        ultima.OnPointerClick(new UnityEngine.EventSystems.PointerEventData(null));
+        Esperar(0.1f);
+        Assert.Equal(5, Cartas.Count);
         Assert.StartsWith("used ", Orden("card 1"));
         Assert.StartsWith("used ", Orden("drag 3"));
         Esperar(0.1f);
@@ -337,9 +356,13 @@ public class JobTests : Mundo
         Assert.Equal(vida, Jugador.startingHealth);
         SpecialSkillController especial = De<SpecialSkillController>();
         De<PerkController>().ApplyPerk(9);
-        for (int i = 0; i < 5; i++)
-            Zombie(3, i - 2).OnTakeDamage(999);
-        Esperar(0.1f);
+        void CincoMuertes()
+        {
+            for (int i = 0; i < 5; i++)
+                Zombie(3, i - 2).OnTakeDamage(999);
+            Esperar(0.1f);
+        }
+        CincoMuertes();
         Assert.Equal(1, especial.specialSkillSlider.value);
         float velocidad = Jugador.speed;
         Assert.Equal("used " + CardsSinlgeton.Instance.RecuperarHabilidadEspecial(personaje).title, Orden("ultimate"));
@@ -355,6 +378,9 @@ public class JobTests : Mundo
         Esperar(0.1f);
         Assert.Equal((0f, 0, Gun.initialmsBetweenShoots, velocidad),
             (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount, Gun.msBetweenShoots, Jugador.speed));
+        // the used ultimate opens the bar again: a second fill
+        CincoMuertes();
+        Assert.Equal((1f, 1), (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount));
     }
 
     [Theory]
@@ -402,8 +428,14 @@ public class JobTests : Mundo
         Assert.Equal(125 - 10 * 0.99f, Jugador.health);
         Jugador.SetShield(false);
 
-        Jugador.OnTakeDamage(999);
+        // 100 less the upgrade's 1% leaves exactly 0: death, once; a dead commander takes no more hits
+        int muertes = 0;
+        Jugador.OnDeath += () => muertes++;
+        Jugador.health = 99;
+        Jugador.OnTakeDamage(100);
         Assert.True(Jugador.isDead && !Gun.shoot && !Enemigos.spawnEnemys);
+        Jugador.OnTakeDamage(50);
+        Assert.Equal(1, muertes);
         Esperar(2.1f);
         Assert.True(Abierto(Juego.dialogRevive.gameObject) && Time.timeScale == 0);
         Orden("revive");
@@ -466,7 +498,16 @@ public class JobTests : Mundo
                 Hasta(() => Enemigos.GetAllEnemies().Length > 0, 5);
                 Assert.InRange(Time.timeSinceLevelLoad - inicio, modo == 0 ? 3.9f : 1.9f, modo == 0 ? 4.1f : 2.1f);
                 break;
-            case 2: Assert.Equal(250, Jugador.startingHealth); break;
+            case 2:
+                Assert.Equal(250, Jugador.startingHealth);
+                // cards come at half the interval: two gaps fill 2980 / 2 ms apart
+                Object.Destroy(Cartas[0].gameObject);
+                Object.Destroy(Cartas[1].gameObject);
+                Hasta(() => Cartas.Count == 4, 3);
+                float primera = Time.timeSinceLevelLoad;
+                Hasta(() => Cartas.Count == 5, 3);
+                Assert.InRange(Time.timeSinceLevelLoad - primera, 1.45f, 1.55f);
+                break;
             case 3: Assert.All(Cartas, c => Assert.Contains(Titulo(c), "Cross Shot|Immune|Mass Hold|Sprint|Reflex".Split('|'))); break;
             case 5:
                 Assert.Equal(125 * 1.25f, Jugador.startingHealth);
@@ -533,7 +574,8 @@ public class JobTests : Mundo
     [Fact]
     public void Job14_FirstGameTutorial_23Steps_ThenANewGame()
     {
-        Jugar(escena: "Tutorial", aterrizar: false);
+        // a mode other than the follow-up game's, as a menu may leave it
+        Jugar(GameModeController.MODO_CRAZY, escena: "Tutorial", aterrizar: false);
         TutorialManager guia = Uno<TutorialManager>();
         Esperar(3.5f);
         Assert.True(Abierto(guia.TutorialGameObject) && guia.currentStep == 0);
@@ -546,6 +588,8 @@ public class JobTests : Mundo
             Orden(guion[i]);
             Hasta(() => guia.currentStep == pasos[i], guion[i] == "" ? 8 : 0.3f);
             Esperar(0.25f);
+            // the gun shoots between steps 6 and 7 only
+            Assert.Equal(pasos[i] == 6, Gun.enabled);
             if (pasos[i] == 3)
                 Orden("move 0 0");
         }
@@ -553,6 +597,7 @@ public class JobTests : Mundo
         Orden("tap");
         Esperar(0.1f);
         Assert.True(Uno<TutorialManager>() == null && Uno<DeckController>() != null);
+        Assert.Equal(GameModeController.MODO_NORMAL, GameModeController.modoSeleccionado);
         Assert.Contains("Analytics: Tutorial {PasoTutorial=23}", Salida);
     }
 
@@ -746,6 +791,9 @@ public class JobTests : Mundo
     {
         Guardar("CloudOnce.NubesMostradas", 1);
         Arena();
+        // the music fades in over its first 4 s
+        AudioSource musica = Juego.musicAS;
+        Assert.InRange(musica.volume, 0.2f, 0.5f);
         Transform camara = Uno<CameraMoveTest>().transform;
         float z = camara.position.z;
         Orden("move 0 1");
@@ -754,7 +802,6 @@ public class JobTests : Mundo
         Esperar(1.5f);
         Assert.True(camara.position.z < z - 1.5f);
         Assert.InRange(camara.position.y, 8, 8.1f);
-        AudioSource musica = Juego.musicAS;
         Assert.True(musica.volume > 0.99f);
 
         Hasta(() => Todos<CloudTrigger>().Length > 0, 15);
@@ -789,7 +836,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job24_AreaEffects_HitSlowAndLevelBonus()
+    public void Job24_AreaEffects_HitWithOrWithoutTheHitAnimation_AndSlow()
     {
         Arena();
         EnemyIA zombie = Zombie(3, 0);
@@ -799,13 +846,14 @@ public class JobTests : Mundo
         Animator modelo = zombie.GetComponentInChildren<Animator>();
         GameObject Poner(string prefab) => Object.Instantiate(Escenas.P(prefab), zombie.transform.position, Quaternion.identity);
 
+        // the level bonus the cards hand on is Job06's (StaticSpawner, Novas); here what the areas do to an enemy
         GameObject orbe = Poner("OrbeEstatico");
-        orbe.GetComponent<ColliderDamage>().perLevel = 2;
         modelo.SetBool("TakenDamage", true);
         Esperar(0.1f);
-        Assert.Equal((990f, true), (zombie.health, modelo.GetBool("TakenDamage")));
+        Assert.Equal((992f, true), (zombie.health, modelo.GetBool("TakenDamage")));
         Object.Destroy(orbe);
 
+        // the nova as the card makes it (Hit), then the two kinds that no card of the start makes
         foreach (ColliderScale.Type tipo in new[] { ColliderScale.Type.Hit, ColliderScale.Type.HitAnimation, ColliderScale.Type.Slow })
         {
             float vida = zombie.health;

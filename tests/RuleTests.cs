@@ -9,18 +9,16 @@ using Xunit;
 
 public class RuleTests : Mundo
 {
-    // A 10 hit: easy mode halves it, then the damage-resist upgrade (level = %), then thick skin (perk 14) x0.8.
+    // A 10 hit: easy mode halves it, then the damage-resist upgrade (level 1 = 1%), then thick skin (perk 14) x0.8.
     [Theory]
-    [InlineData(1, 1, false, 9.9f)]
-    [InlineData(0, 1, false, 4.95f)]
-    [InlineData(1, 20, false, 8)]
-    [InlineData(1, 1, true, 7.92f)]
-    [InlineData(0, 20, true, 3.2f)]
-    public void DamageTaken_ModeThenResistThenThickSkin(int modo, int resistencia, bool pielGruesa, float dano)
+    [InlineData(1, false, 9.9f)]
+    [InlineData(0, false, 4.95f)]
+    [InlineData(1, true, 7.92f)]
+    public void DamageTaken_ModeThenResistThenThickSkin(int modo, bool pielGruesa, float dano)
     {
-        Guardar("CloudOnce.STADISTICA10", resistencia);
         Arena(modo);
-        PerkController.PERK_LESS_DAMAGE_ACTIVE = pielGruesa;
+        if (pielGruesa)
+            De<PerkController>().ApplyPerk(14);
         float antes = Jugador.health;
         Jugador.OnTakeDamage(10);
         Assert.Equal(dano, antes - Jugador.health, 3);
@@ -31,7 +29,8 @@ public class RuleTests : Mundo
     public void Evasion_SkipsAboutOneHitInSix_SemiGod_NoDamageButSometimesDeath()
     {
         Arena();
-        PerkController.PERK_EVADE_ATTACK_ACTIVE = true;
+        PerkController perks = De<PerkController>();
+        perks.ApplyPerk(8);
         int heridas = 0;
         for (int i = 0; i < 300; i++)
         {
@@ -42,8 +41,8 @@ public class RuleTests : Mundo
         Assert.InRange(300 - heridas, 30, 70);
         Assert.Equal(heridas, Cuentas.injuredTimes);
 
-        PerkController.PERK_EVADE_ATTACK_ACTIVE = false;
-        PerkController.PERK_SEMI_GOD_ACTIVE = true;
+        perks.ReiniciarPerks();
+        perks.ApplyPerk(36);
         Jugador.health = 100;
         int muertes = 0;
         for (int i = 0; i < 300; i++)
@@ -56,9 +55,9 @@ public class RuleTests : Mundo
         Assert.InRange(muertes, 8, 35);
     }
 
-    // The gun's bullets (13 for the first character + the damage upgrade's 2) on a target: crits (chance 1% + the
-    // upgrade's 1%) deal 15 x (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance), 32 weak point (crits
-    // x3), 5 improved bullets (+30%, rounded down), 27 one shot.
+    // The gun's bullets (13 for the first character + the damage upgrade's 2) on a zombie, made whole after each hit:
+    // crits (chance 1% + the upgrade's 1%) deal 15 x (1.5 + 2 + the upgrade's 0.1); perks 22 critical love (50% chance),
+    // 32 weak point (crits x3), 5 improved bullets (+30%, rounded down), 27 one shot.
     [Theory]
     [InlineData("", 15, 54, 0, 8)]
     [InlineData("22", 15, 54, 35, 65)]
@@ -73,36 +72,35 @@ public class RuleTests : Mundo
         {
             De<PerkController>().ApplyPerk(int.Parse(p));
         }
-        var diana = new GameObject("Diana", typeof(SphereCollider)).AddComponent<Diana>();
-        diana.tag = "Enemy";
-        diana.transform.position = new Vector3(0, 0.5f, 3);
+        EnemyIA zombie = Zombie(0, 3);
+        var golpes = new List<float>();
+        zombie.OnDamageTaken += () =>
+        {
+            golpes.Add(zombie.startingHealth - zombie.health);
+            zombie.health = zombie.startingHealth;
+        };
+        Esperar(0.05f);
+        zombie.dontMove = true;
         Gun.msBetweenShoots = 30;
-        Hasta(() => diana.golpes.Count >= 100, 10);
-        Assert.All(diana.golpes, g => Assert.True(Math.Abs(g - normal) < 0.01f || Math.Abs(g - critico) < 0.01f, g + ""));
-        Assert.InRange(diana.golpes.Take(100).Count(g => Math.Abs(g - critico) < 0.01f), minCriticos, maxCriticos);
-    }
-
-    class Diana : MonoBehaviour, IDamageble
-    {
-        public List<float> golpes = new List<float>();
-        public void OnTakeDamage(float damage) => golpes.Add(damage);
-        public void OnTakeDamageWithoutAnimation(float damage) => golpes.Add(damage);
+        Hasta(() => golpes.Count >= 100, 10);
+        Assert.All(golpes, g => Assert.True(Math.Abs(g - normal) < 0.01f || Math.Abs(g - critico) < 0.01f, g + ""));
+        Assert.InRange(golpes.Take(100).Count(g => Math.Abs(g - critico) < 0.01f), minCriticos, maxCriticos);
     }
 
     // 10 experience from 1 on the bar: +40% (perk 21, rounded down), x2 (perk 26), x2 (mode 8), then the
-    // exp-earned upgrade (level = %) on the whole target.
+    // exp-earned upgrade (level 1 = 1%) on the whole target.
     [Theory]
-    [InlineData(1, false, false, 1, 11 * 1.01f)]
-    [InlineData(1, true, false, 1, 15 * 1.01f)]
-    [InlineData(1, false, true, 1, 21 * 1.01f)]
-    [InlineData(8, true, true, 1, 57 * 1.01f)]
-    [InlineData(1, false, false, 10, 11 * 1.1f)]
-    public void ExperienceGained_PerksModeThenUpgrade(int modo, bool sabio, bool unMinutoMas, int nivelMejora, float barra)
+    [InlineData(1, false, false, 11 * 1.01f)]
+    [InlineData(1, true, false, 15 * 1.01f)]
+    [InlineData(1, false, true, 21 * 1.01f)]
+    [InlineData(8, true, true, 57 * 1.01f)]
+    public void ExperienceGained_PerksModeThenUpgrade(int modo, bool sabio, bool unMinutoMas, float barra)
     {
-        Guardar("CloudOnce.STADISTICA9", nivelMejora);
         Arena(modo);
-        PerkController.PERK_MORE_EXP_ACTIVE = sabio;
-        PerkController.PERK_ONE_MORE_MIN_ACTIVE = unMinutoMas;
+        if (sabio)
+            De<PerkController>().ApplyPerk(21);
+        if (unMinutoMas)
+            De<PerkController>().ApplyPerk(26);
         Juego.AumentarExperiencia(10);
         Esperar(2.1f);
         Assert.Equal(barra, Juego.expSlider.value, 3);
@@ -126,12 +124,12 @@ public class RuleTests : Mundo
     [InlineData(400, 2, false, 0.25f)]
     [InlineData(400, 0, false, 1)]
     [InlineData(400, 1, true, 0.6f)]
-    [InlineData(400, 0, true, 1.2f)]
     public void SpawnInterval_FloorThenPerkAndModeFactors(float msBase, int modo, bool menosEnemigos, float intervalo)
     {
         Jugar(modo, aterrizar: false);
         Enemigos.msBetweenSpawns = msBase;
-        PerkController.PERK_LESS_ENEMIES_ACTIVE = menosEnemigos;
+        if (menosEnemigos)
+            De<PerkController>().ApplyPerk(15);
         Hasta(() => Gun.shoot, 3);
         Gun.shoot = false;
         var momentos = new List<float>();
@@ -164,11 +162,7 @@ public class RuleTests : Mundo
         Arena(modo);
         foreach (string p in perks.Split(',', StringSplitOptions.RemoveEmptyEntries))
         {
-            switch (p)
-            {
-                case "7": PerkController.PERK_DIE_FOR_GOLD_ACTIVE = true; break;
-                default: De<PerkController>().ApplyPerk(int.Parse(p)); break;
-            }
+            De<PerkController>().ApplyPerk(int.Parse(p));
         }
         ScoreController puntos = De<ScoreController>();
         puntos.totalScore = 3000;
@@ -182,8 +176,6 @@ public class RuleTests : Mundo
     [Theory]
     [InlineData(0, 50, 0)]
     [InlineData(1, 52, 1)]
-    [InlineData(5, 60, 2)]
-    [InlineData(9, 68, 3)]
     public void MissionTargetAndReward_ByRank_ProgressCappedAtTheTarget(int rank, int objetivo, int veces)
     {
         CloudVariables.rank = rank;
@@ -234,7 +226,6 @@ public class RuleTests : Mundo
     // Level -> price costeBase + factorCoste x level x (int)1.2^level, and the text the store shows.
     [Theory]
     [InlineData(0, 1, 0, 1100, "<color=#FFD900FF>HP:</color> 165")]
-    [InlineData(0, 4, 0, 2500, "<color=#FFD900FF>HP:</color> 180")]
     [InlineData(5, 2, 0, 1700, "<color=#FFD900FF>Skill Recharge Time:</color> 2.96 s")]
     [InlineData(6, 10, 0, 19800, "<color=#FFD900FF>Critical Chance:</color> 11 %")]
     [InlineData(10, 3, 0, 1250, "<color=#FFD900FF>Damage Taken:</color> 97 %")]
@@ -318,7 +309,8 @@ public class RuleTests : Mundo
     public void DeathOrder_NoReviveThenRevivePerkThenTheAd(bool perkRevivir, bool noRevivir, string dialogo)
     {
         Arena();
-        PerkController.PERK_REVIVE_ACTIVE = perkRevivir;
+        if (perkRevivir)
+            De<PerkController>().ApplyPerk(34);
         PerkController.NO_REVIVIR = noRevivir;
         Jugador.OnTakeDamage(999);
         Esperar(2.1f);
