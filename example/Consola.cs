@@ -44,10 +44,7 @@ public class Consola
                 case "giveup": return Pulsar("Rendirse");
                 case "ad": return Anuncio(p.Length > 1 ? p[1] : "");
                 case "tap": return Pulsar("Pantalla");
-                case "escape":
-                    Input.PressKey(KeyCode.Escape);
-                    FrameLoop.RunFrame(Frame);
-                    return "";
+                case "escape": return Tecla(KeyCode.Escape);
                 case "resume": return Pulsar("Reanudar");
                 case "ok": return Pulsar(new[] { "OkLogro", "Entendido", "Continuar" }.FirstOrDefault(Visible) ?? "OkLogro");
                 case "restart": return Pulsar("JugarOtraVez");
@@ -55,10 +52,7 @@ public class Consola
                     Input.SetAxis("Horizontal", Mathf.Clamp(Num(p, 1), -1, 1));
                     Input.SetAxis("Vertical", Mathf.Clamp(Num(p, 2), -1, 1));
                     return "";
-                case "button":
-                    Input.PressKey(KeyCode.JoystickButton0);
-                    FrameLoop.RunFrame(Frame);
-                    return "";
+                case "button": return Tecla(KeyCode.JoystickButton0);
                 case "state": return Estado();
                 case "quit": Terminado = true; return "";
                 default: return Ayuda;
@@ -99,6 +93,14 @@ public class Consola
     static Vector2 Centro(GameObject go) => new Vector2(go.transform.position.x, go.transform.position.y);
 
     static bool Visible(string boton) => Escenas.Botones.TryGetValue(boton, out GameObject go) && go && go.activeInHierarchy;
+
+    // A key or gamepad button: down and up within the next frame.
+    static string Tecla(KeyCode tecla)
+    {
+        Input.PressKey(tecla);
+        FrameLoop.RunFrame(Frame);
+        return "";
+    }
 
     // A tap on a button: its EventTrigger gets the click.
     static string Pulsar(string boton)
