@@ -48,10 +48,7 @@ public class Consola
                 case "resume": return Pulsar("Reanudar");
                 case "ok": return Pulsar(new[] { "OkLogro", "Entendido", "Continuar" }.FirstOrDefault(Visible) ?? "OkLogro");
                 case "restart": return Pulsar("JugarOtraVez");
-                case "pad":
-                    Input.SetAxis("Horizontal", Mathf.Clamp(Num(p, 1), -1, 1));
-                    Input.SetAxis("Vertical", Mathf.Clamp(Num(p, 2), -1, 1));
-                    return "";
+                case "pad": return Mando(Num(p, 1), Num(p, 2));
                 case "button": return Tecla(KeyCode.JoystickButton0);
                 case "state": return Estado();
                 case "quit": Terminado = true; return "";
@@ -131,6 +128,14 @@ public class Consola
         Vector2 dedo = Centro(stick.gameObject) + new Vector2(x, z) * (rect.sizeDelta.x / 2);
         stick.OnPointerDown(Toque(dedo));
         stick.OnDrag(Toque(dedo));
+        return "";
+    }
+
+    // The gamepad stick, held at x, y (both read before either is set).
+    static string Mando(float x, float y)
+    {
+        Input.SetAxis("Horizontal", Mathf.Clamp(x, -1, 1));
+        Input.SetAxis("Vertical", Mathf.Clamp(y, -1, 1));
         return "";
     }
 
