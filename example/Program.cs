@@ -11,23 +11,24 @@ public static class Program
     {
         bool tutorial = args.Length > 0 && args[0] == "tutorial";
         int[] numeros = args.Skip(1).Select(a => int.TryParse(a, out int n) && n >= 0 ? n : -1).ToArray();
+        int modo = numeros.Length > 0 ? numeros[0] : GameModeController.MODO_NORMAL;
+        int personaje = numeros.Length > 1 ? numeros[1] : 0;
+        int[] elegidas = numeros.Skip(2).ToArray();
         Escenas.Registrar();
         // the menu offers only modes 0-8, characters 0-3 and the cards the game has
-        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1) || numeros.Take(1).Any(modo => modo > 8)
-            || numeros.Skip(1).Take(1).Any(personaje => personaje > 3)
-            || numeros.Skip(2).Any(id => !CardsSinlgeton.Instance.cards.Any(carta => carta.idCard == id))))
+        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1) || modo > 8 || personaje > 3
+            || elegidas.Any(id => !CardsSinlgeton.Instance.cards.Any(carta => carta.idCard == id))))
         {
             Console.WriteLine("usage: game [mode 0-8] [character 0-3] [card ids, mode 3] | tutorial");
             return 1;
         }
         if (!tutorial)
         {
-            GameModeController.modoSeleccionado = numeros.Length > 0 ? numeros[0] : GameModeController.MODO_NORMAL;
-            EncryptedPlayerPrefs.SetInt("SELECTPERSONAJE", numeros.Length > 1 ? numeros[1] : 0);
+            GameModeController.modoSeleccionado = modo;
+            EncryptedPlayerPrefs.SetInt("SELECTPERSONAJE", personaje);
             if (GameModeController.modoSeleccionado == GameModeController.MODO_CARD_PICKER)
             {
                 // the card picker screen: the picked cards are selected, the others not (five at least)
-                int[] elegidas = numeros.Skip(2).ToArray();
                 if (elegidas.Length < 5)
                 {
                     Console.WriteLine("mode 3 needs at least five card ids to pick");
