@@ -279,14 +279,7 @@ public static class Escenas
         r.sizeDelta = new Vector2(1000, 1400);
         g.AddComponent<Image>();
         Anim(g, "Fuera", "1>Hueco1", "2>Hueco2", "3>Hueco3", "4>Hueco4", "5>Hueco5");
-        if (tutorial)
-        {
-            g.AddComponent<DraggableTutorial>();
-        }
-        else
-        {
-            g.AddComponent<Draggable>();
-        }
+        g.AddComponent(tutorial ? typeof(DraggableTutorial) : typeof(Draggable));
         Ui("Icono", g.transform, 0, 200, 800, 800, typeof(Image));
         Texto("Titulo", g.transform, 0, -500);
     }
@@ -443,14 +436,7 @@ public static class Escenas
         Slider especial = Barra("Barra", barraUlt.transform, 0, 0);
         GameObject contUlt = Ui("ContenedorUltimate", c0, 1700, 250, 200, 280);
         GameObject iconoUlt = Ui("UltimateIcono", c0, 1700, 760, 150, 210, typeof(Image));
-        if (tutorial)
-        {
-            iconoUlt.AddComponent<DraggableTutorial>();
-        }
-        else
-        {
-            iconoUlt.AddComponent<Draggable>();
-        }
+        iconoUlt.AddComponent(tutorial ? typeof(DraggableTutorial) : typeof(Draggable));
         Ui("Icono", iconoUlt.transform, 0, 30, 120, 120, typeof(Image));
         Texto("Titulo", iconoUlt.transform, 0, -80);
 
