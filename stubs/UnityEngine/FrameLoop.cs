@@ -200,13 +200,15 @@ namespace UnityEngine
 
         static void Deactivate(GameObject go)
         {
-            foreach (Component c in go.components.ToArray())
-            {
-                if (!(c is MonoBehaviour mb)) continue;
-                foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
-                if (mb.enableSent) { mb.enableSent = false; Send(mb, "OnDisable"); }
-            }
+            foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb) Disable(mb);
             foreach (Transform t in go.transform.children.ToArray()) Deactivate(t.gameObject);
+        }
+
+        // A script whose object goes inactive or is destroyed: its coroutines stop, then OnDisable.
+        static void Disable(MonoBehaviour mb)
+        {
+            foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
+            if (mb.enableSent) { mb.enableSent = false; Send(mb, "OnDisable"); }
         }
 
         internal static void ActiveChanged(GameObject go, bool wasActive)
@@ -260,8 +262,7 @@ namespace UnityEngine
 
         static void EndScript(MonoBehaviour mb)
         {
-            foreach (Coroutine co in coroutines) if (co.owner == mb) co.done = true;
-            if (mb.enableSent) { mb.enableSent = false; Send(mb, "OnDisable"); }
+            Disable(mb);
             if (mb.awoken) Send(mb, "OnDestroy");
         }
 
