@@ -26,9 +26,8 @@ public class ComboController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // lastTimeCombo starts at 0, so this fires on every frame with no active combo, and each
-        // call counts a combo and reports a combo of 0.
-        if (Time.timeSinceLevelLoad > lastTimeCombo)
+        // A combo in progress ends once its deadline passes; with none in progress nothing is counted.
+        if (currentCombo > 0 && Time.timeSinceLevelLoad > lastTimeCombo)
         {
             PerderCombo();
         }

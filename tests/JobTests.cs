@@ -124,6 +124,8 @@ public class JobTests : Mundo
         Assert.Equal("X9", De<ComboController>().texto.text);
         Esperar(2);
         Assert.Equal((9 * 100 + 9 * 50, "1350", 9, "1"), (puntos.totalScore, puntos.scoreTxt.text, Cuentas.maxCombo, Juego.expText.text));
+        // one combo ended, and the frames with none in progress count nothing
+        Assert.Equal(1, Cuentas.cantidadCombos);
         Assert.True(Juego.expSlider.value > 90);
 
         // drops wait for their mini-tutorial; then each of the five pickups does its part when touched
