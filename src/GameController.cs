@@ -125,9 +125,11 @@ public class GameController : MonoBehaviour
 		////BARRA CARGAR EXP
         if (subirBarraExp){
             // The bar fills by expTicks every frame. Example: at 30 fps, 60 ticks take about 2 s
-            // of play.
-            expSlider.value += expTicks;
-            misssionController.conseguirExp += expTicks;
+            // of play. A full bar waits for its level-up (blocked while the player is dead).
+            if (expSlider.value < expSlider.maxValue){
+                expSlider.value += expTicks;
+                misssionController.conseguirExp += expTicks;
+            }
 
             // expAlcanzar is set to 0 when the bar reaches it, which AumentarExperiencia reads as
             // meaning no fill is in progress.

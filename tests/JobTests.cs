@@ -455,6 +455,10 @@ public class JobTests : Mundo
         Esperar(2.1f);
         Assert.False(Abierto(Juego.dialogRevive.gameObject));
         Assert.True(Abierto(Juego.endGamePanelController));
+        // experience granted to the dead commander fills the bar to its top (100) and counts no further
+        Juego.AumentarExperiencia(200);
+        Esperar(3);
+        Assert.InRange(Cuentas.conseguirExp, 99, 104);
     }
 
     [Fact]
