@@ -34,11 +34,14 @@ public class Projectile : MonoBehaviour
 		CriticalChance += DEngine.instance.CriticalChance;
 	}
 
+	void OnEnable ()
+	{
+		// Runs on each use, so a bullet reused from its pool gets a new timer too.
+		Invoke ("Destruir", 4);
+	}
+
 	protected virtual void Start ()
 	{
-		// Also fires for pooled bullets, but Start runs only once per object, so reused bullets
-		// get no new timer.
-		Invoke ("Destruir", 4);
 		if (needVisionAtStart) {
 			boxCollider.enabled = false;
 			StartCoroutine(ActivarBoxCollider());
@@ -90,6 +93,8 @@ public class Projectile : MonoBehaviour
 
 	public void Destruir()
 	{
+		// A bullet returned early keeps no pending expiry that could return it again once reused.
+		CancelInvoke ("Destruir");
 		if (poolParent != null) 
 		{
 			poolParent.GetComponent<PoolObject>().ReturnObject(gameObject);

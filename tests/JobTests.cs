@@ -380,6 +380,21 @@ public class JobTests : Mundo
         Esperar(0.1f);
         Assert.Equal((0f, 0, Gun.initialmsBetweenShoots, velocidad),
             (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount, Gun.msBetweenShoots, Jugador.speed));
+        if (personaje == 0)
+        {
+            // a bullet of the ring's pool gets its own 4 s on each use, also after it came back early
+            Transform pool = Uno<PoolObject>().transform;
+            Hasta(() => Enumerable.Range(0, pool.childCount).All(i => !pool.GetChild(i).gameObject.activeSelf), 5);
+            GameObject bala = pool.GetComponent<PoolObject>().GetObject(Vector3.up * 20, Quaternion.identity);
+            bala.GetComponent<Projectile>().setVelocity(0);
+            Esperar(2);
+            bala.GetComponent<Projectile>().Destruir();
+            Assert.Same(bala, pool.GetComponent<PoolObject>().GetObject(Vector3.up * 20, Quaternion.identity));
+            Esperar(3);
+            Assert.True(bala.activeSelf);
+            Esperar(1.1f);
+            Assert.False(bala.activeSelf);
+        }
         // the used ultimate opens the bar again: a second fill
         CincoMuertes();
         Assert.Equal((1f, 1), (especial.specialSkillSlider.value, especial.SpecialContainer.transform.childCount));

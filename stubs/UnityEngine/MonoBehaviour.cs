@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's MonoBehaviour (script base: messages found by name, coroutines, Invoke) and the
+// Stand-in for the Unity engine's MonoBehaviour (script base: messages found by name, coroutines, Invoke, CancelInvoke) and the
 // yield instructions. Not Unity's source; written from the game's calls. The messages are sent by FrameLoop.
 using System;
 using System.Collections;
@@ -27,6 +27,8 @@ namespace UnityEngine
         {
             target = this, method = methodName, due = Time.time + time
         });
+
+        public void CancelInvoke(string methodName) => FrameLoop.invokes.RemoveAll(i => i.target == this && i.method == methodName);
     }
 
     public class YieldInstruction { }
