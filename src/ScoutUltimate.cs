@@ -13,6 +13,7 @@ public class ScoutUltimate : CardTemplate
     private AudioSource audioFX;
     private float nextTimeDrop;
     private Transform spawnTransform;
+    private float speedAplicada;
 
     private void Start()
     {
@@ -37,9 +38,8 @@ public class ScoutUltimate : CardTemplate
             }
             if (Time.timeSinceLevelLoad > nextTimeDesactivate)
             {
-                // This always removes the base speedAdded. With the power perk, 1.35 times as much
-                // was added, so the surplus of 0.35 * speedAdded stays on the player.
-                playerEntity.OnSlow(speedAdded);
+                // Removes what TriggerPower added: 1.35 times speedAdded with the power perk.
+                playerEntity.OnSlow(speedAplicada);
                 activado = false;
                 SpecialAttackThrowed();
                 DestroyCard();
@@ -52,11 +52,13 @@ public class ScoutUltimate : CardTemplate
         activado = true;
         if (PerkController.PERK_POWER_SPECIAL_ATTACK_ACTIVE)
         {
-            playerEntity.OnSpeedUp(speedAdded* 1.35f);
+            speedAplicada = speedAdded * 1.35f;
+            playerEntity.OnSpeedUp(speedAplicada);
         }
         else
         {
-            playerEntity.OnSpeedUp(speedAdded);
+            speedAplicada = speedAdded;
+            playerEntity.OnSpeedUp(speedAplicada);
         }
         if (PerkController.PERK_DURATION_SPECIAL_ATTACK_ACTIVE)
         {

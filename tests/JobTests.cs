@@ -358,6 +358,8 @@ public class JobTests : Mundo
         Assert.Equal(vida, Jugador.startingHealth);
         SpecialSkillController especial = De<SpecialSkillController>();
         De<PerkController>().ApplyPerk(9);
+        if (personaje == 2)
+            De<PerkController>().ApplyPerk(3); // the scout's sprint then adds 1.35 times its speed, and takes it all back
         void CincoMuertes()
         {
             for (int i = 0; i < 5; i++)
@@ -373,7 +375,7 @@ public class JobTests : Mundo
         {
             case 0: Assert.True(Uno<PoolObject>().transform.childCount >= 12); break;
             case 1: Assert.True(Gun.heavyUltimate && Gun.msBetweenShoots == 100); break;
-            case 2: Assert.True(Jugador.speed == velocidad + 1.5f && Cuantos("CharcoSangre") >= 1); break;
+            case 2: Assert.True(Jugador.speed == velocidad + 1.5f * 1.35f && Cuantos("CharcoSangre") >= 1); break;
             case 3: Assert.True(Cuantos("BalaBoomerang") >= 1); break;
         }
         Hasta(() => Cuentas.cantidadUltimateSkillUsadas == 1, 8);
