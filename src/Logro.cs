@@ -22,9 +22,9 @@ public class Logro : ScriptableObject
 
     public void OnEnable()
     {
-        // The state uses Highest so the most advanced tier wins in a sync. Completado is stored as
-        // -1, though, which Highest would lose to any tier.
-        estadoC = new CloudOnce.CloudPrefs.CloudInt("LOGROESTADO" + idLogro, CloudOnce.PersistenceType.Highest, EncryptedPlayerPrefs.GetInt("LOGROESTADO" + idLogro, 0));
+        // The state uses Latest, so the newest write wins in a sync: Completado is stored as -1,
+        // which Highest would lose to any tier.
+        estadoC = new CloudOnce.CloudPrefs.CloudInt("LOGROESTADO" + idLogro, CloudOnce.PersistenceType.Latest, EncryptedPlayerPrefs.GetInt("LOGROESTADO" + idLogro, 0));
         // Progress uses Latest, so the newest write wins rather than the largest count.
         currentAchievedC = new CloudOnce.CloudPrefs.CloudInt("LogroCantidadAlcanzada" + idLogro, CloudOnce.PersistenceType.Latest, EncryptedPlayerPrefs.GetInt("LogroCantidadAlcanzada" + idLogro, 0));
         RefrescarValores();

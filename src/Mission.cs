@@ -33,9 +33,9 @@ public class Mission : ScriptableObject
         // moment.
         CalcularDatosEnFuncionDelNivel();
         activaC = new CloudOnce.CloudPrefs.CloudBool("MISIONACTIVA" + idMision, CloudOnce.PersistenceType.Latest, false);
-        // Highest keeps the larger count in a sync. This count is also reset to 0, and a reset can
-        // lose to a higher remote value.
-        cantidadCompletadaC = new CloudOnce.CloudPrefs.CloudInt("MISIONCOMPLETADA" + idMision, CloudOnce.PersistenceType.Highest, 0);
+        // Latest keeps the newest write in a sync, so a reset to 0 is not lost to a higher old
+        // count.
+        cantidadCompletadaC = new CloudOnce.CloudPrefs.CloudInt("MISIONCOMPLETADA" + idMision, CloudOnce.PersistenceType.Latest, 0);
         posicionC = new CloudOnce.CloudPrefs.CloudInt("MISIONACTIVAPOSICION" + idMision, CloudOnce.PersistenceType.Latest, 0);
         RefrescarValores();
     }
