@@ -74,9 +74,9 @@ public class EnemyIA : LivingEntity , ISlowable {
 
     protected override void Update() {
         base.Update();
-        // Once the player is dead or the enemy is held, the agent is disabled and the enemy idles
-        // until UnHold.
-        if (!playerEntity.isDead && !dontMove) {
+        // With no player found at Start, once the player is dead, or while the enemy is held, the
+        // agent is disabled and the enemy idles (until UnHold when held).
+        if (hasTarget && !playerEntity.isDead && !dontMove) {
             EnemyUpdate();
         } else {
             navMeshAgent.enabled = false;

@@ -25,6 +25,18 @@ public class RuleTests : Mundo
         Assert.Equal(1, Cuentas.injuredTimes);
     }
 
+    // An enemy that starts while no player is on the field stands idle.
+    [Fact]
+    public void Enemy_WithNoPlayerAtItsStart_Idles()
+    {
+        Arena();
+        Jugador.gameObject.SetActive(false);
+        EnemyIA zombie = Zombie(3, 0);
+        Esperar(0.2f);
+        Assert.Equal(EnemyIA.Estado.Idle, zombie.currentEstado);
+        Assert.False(zombie.navMeshAgent.enabled);
+    }
+
     [Fact]
     public void Evasion_SkipsAboutOneHitInSix_SemiGod_NoDamageButSometimesDeath()
     {
