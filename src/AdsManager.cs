@@ -59,7 +59,10 @@ public class AdsManager : MonoBehaviour
         else
         {
             var texto = "Ad is not ready, This can be caused because it is loading, there are no ads currently available, or you reached the limit ads per hour, please try again later";
-            animatorUiManager.MostrarToast(texto);
+            if (animatorUiManager != null)
+            {
+                animatorUiManager.MostrarToast(texto);
+            }
         }
         return ret;
     }
