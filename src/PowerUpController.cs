@@ -84,9 +84,8 @@ public class PowerUpController : MonoBehaviour {
 
     public void PosibilidadDropearPowerUp(Vector3 position) {
         int randomEleccion = UnityEngine.Random.Range(0, 100);
-        // With 5%, rolls 96 to 99 pass: 4 of 100, so the real rate is one less than the percentage
-        // for whole numbers.
-        if (randomEleccion > 100-porcentajeDropPowerUp) {
+        // With 5%, rolls 95 to 99 pass: 5 of 100.
+        if (randomEleccion >= 100-porcentajeDropPowerUp) {
             DropearPowerUp(position);
 
         }
