@@ -250,6 +250,7 @@ public class TutorialManager : MonoBehaviour {
 				case 17:
 					imagenTutorialActiva = true;
 					tutorialAnimator.SetTrigger("Open");
+					talentSelectGameobject.transform.SetParent(parentBeforeFocus);
 					parentBeforeFocus = leftPanel.transform.parent;
 					leftPanel.transform.SetParent(TutorialGameObject.transform);
 					// A second saved-parent slot is used because the panel and the ultimate bar
@@ -275,6 +276,7 @@ public class TutorialManager : MonoBehaviour {
 				case 19:
 					imagenTutorialActiva = false;
 					tutorialAnimator.SetTrigger("Close");
+					ultimateSkillContainer.transform.SetParent(parentBeforeFocus2);
 					// This is delayed two seconds and runs only if no other event has moved past
 					// step 19.
 					StartCoroutine(SiguientePasoTras2SegundosPaso15());
