@@ -358,8 +358,7 @@ public class RuleTests : Mundo
     public void ShareRateAndMoreGames_AskThePhone()
     {
         CrossPlataformFunctions.ShareApp("Share", "text");
-        Assert.Contains("startActivity: chooser for action ACTION_SEND, type text/plain, extras EXTRA_SUBJECT=Title, "
-            + "EXTRA_TEXT=I just killed some zombies, will you help me?", Salida);
+        Assert.Contains("startActivity: chooser for action ACTION_SEND, type text/plain, extras EXTRA_SUBJECT=Share, EXTRA_TEXT=text", Salida);
         CrossPlataformFunctions.RateApp();
         Assert.Contains("OpenURL: market://details?id=", Salida);
         CrossPlataformFunctions.MoreGames();
