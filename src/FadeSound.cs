@@ -33,10 +33,10 @@ public class FadeSound : MonoBehaviour {
 	
 
 		// All three coroutines start together, so each delay counts from this call, not from the
-		// end of the previous step.
+		// end of the previous step: the fade-in starts with the new clip, after the fade-out.
 		StartCoroutine (FadeAudio (2.75f, Fade.Out, startDelay));
 		StartCoroutine (PonerClip (clip, 3.0f));
-		StartCoroutine (FadeAudio (3f, Fade.In,2f));
+		StartCoroutine (FadeAudio (3f, Fade.In,3f));
 
 	}
 
