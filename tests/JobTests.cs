@@ -385,13 +385,13 @@ public class JobTests : Mundo
         if (personaje == 0)
         {
             // a bullet of the ring's pool gets its own 4 s on each use, also after it came back early
-            Transform pool = Uno<PoolObject>().transform;
-            Hasta(() => Enumerable.Range(0, pool.childCount).All(i => !pool.GetChild(i).gameObject.activeSelf), 5);
-            GameObject bala = pool.GetComponent<PoolObject>().GetObject(Vector3.up * 20, Quaternion.identity);
+            PoolObject pool = Uno<PoolObject>();
+            Hasta(() => Enumerable.Range(0, pool.transform.childCount).All(i => !pool.transform.GetChild(i).gameObject.activeSelf), 5);
+            GameObject bala = pool.GetObject(Vector3.up * 20, Quaternion.identity);
             bala.GetComponent<Projectile>().setVelocity(0);
             Esperar(2);
             bala.GetComponent<Projectile>().Destruir();
-            Assert.Same(bala, pool.GetComponent<PoolObject>().GetObject(Vector3.up * 20, Quaternion.identity));
+            Assert.Same(bala, pool.GetObject(Vector3.up * 20, Quaternion.identity));
             Esperar(3);
             Assert.True(bala.activeSelf);
             Esperar(1.1f);
