@@ -61,19 +61,19 @@ public class ComandanteIA : LivingEntity, ISlowable
         gun.msBetweenShoots -= devastador.shotSpeed;
 
         //Recibiendo mas daño
-        if (GameModeController.modoSeleccionado == 2)
+        if (GameModeController.modoSeleccionado == GameModeController.MODO_CRAZY)
         {
             // Mode 2 doubles health by adding the current startingHealth again.
             AumentarVidaMaximaYCurar(startingHealth);
         }
         //Recibiendo menos daño
-        if (GameModeController.modoSeleccionado == 5)
+        if (GameModeController.modoSeleccionado == GameModeController.MODO_NO_DEFENSE_SKILL)
         {
             // Mode 5 adds a quarter of startingHealth, for example 100 becomes 125.
             AumentarVidaMaximaYCurar(startingHealth / 4);
         }
         //Perdida de vida por si mismo
-        if (GameModeController.modoSeleccionado == 8)
+        if (GameModeController.modoSeleccionado == GameModeController.MODO_DOBLE_EXP)
         {
             DisminuirVidaMaxima(startingHealth/2);
         }
@@ -259,7 +259,7 @@ public class ComandanteIA : LivingEntity, ISlowable
         else
         {
             //Último refugio
-            if (GameModeController.modoSeleccionado == 0)
+            if (GameModeController.modoSeleccionado == GameModeController.MODO_EASY)
             {
                 // The reductions stack in order. For example, 10 damage in mode 0 with 20 resist
                 // and the perk gives 10/2 = 5, then 4, then 3.2.

@@ -25,11 +25,11 @@ public class DeckController : MonoBehaviour
         // The skill recharge upgrade shortens the interval once; the perk and mode changes are
         // applied on each draw.
         msBetweenCards -= DEngine.instance.SkillRechargeTime;
-        if (GameModeController.modoSeleccionado == 3)
+        if (GameModeController.modoSeleccionado == GameModeController.MODO_CARD_PICKER)
         {
             playableCards = CardsSinlgeton.Instance.RecuperarCartasSeleccionadas();
         }
-        else if (GameModeController.modoSeleccionado == 5)
+        else if (GameModeController.modoSeleccionado == GameModeController.MODO_NO_DEFENSE_SKILL)
         {
             playableCards = CardsSinlgeton.Instance.RecuperarCartasDesbloqueadasYNoDefensivas();
         }
@@ -73,7 +73,7 @@ public class DeckController : MonoBehaviour
                 multiply *= 0.7f;
             }
 
-            if(GameModeController.modoSeleccionado == 2)
+            if(GameModeController.modoSeleccionado == GameModeController.MODO_CRAZY)
             {
                 // Mode 2 halves the wait. With the perk too, 1000 ms becomes 1000 * 0.7 / 2 = 350
                 // ms.

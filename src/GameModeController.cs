@@ -16,7 +16,7 @@ public class GameModeController : MonoBehaviour
     /// <summary>
     /// Static so the chosen mode carries into the game scene. The default is normal.
     /// </summary>
-    public static int modoSeleccionado = 1;
+    public static int modoSeleccionado = MODO_NORMAL;
 
     private EscenarioController escenarioController;
     private GameController gameController;

@@ -92,12 +92,12 @@ public class ScoreController : MonoBehaviour
 
         switch (GameModeController.modoSeleccionado)
         {
-            case 0://normal
-                // Integer scaling by mode: 400 becomes 266 on normal and 533 on hard; other modes
+            case GameModeController.MODO_EASY:
+                // Integer scaling by mode: 400 becomes 266 on easy and 533 on hard; other modes
                 // are left unchanged.
                 totalDinero = totalDinero*100 / 150;
                 break;
-            case 6://Hard
+            case GameModeController.MODO_HARD:
                 totalDinero = totalDinero * 200 / 150;
                 break;
         }

@@ -319,7 +319,7 @@ public class TutorialManager : MonoBehaviour {
 	{
 		// The follow-up game always uses scenario 0 and mode 1.
 		EscenarioController.escenarioSeleccionado = 0;
-		GameModeController.modoSeleccionado = 1;
+		GameModeController.modoSeleccionado = GameModeController.MODO_NORMAL;
 		ScreenManager screenManager = FindObjectOfType<ScreenManager>();
 		screenManager.NuevaPartida();
 	}
