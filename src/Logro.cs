@@ -105,7 +105,7 @@ public class Logro : ScriptableObject
         // or OneTime value set earlier.
         DEngine.instance.AumentarDinero(reward);
         estado = EstadoLogro.Completado;
-        estadoC.Value = -1;
+        estadoC.Value = (int)EstadoLogro.Completado;
 
     }
 
