@@ -25,7 +25,7 @@ public class GameModeController : MonoBehaviour
     /// In terrain-change mode the scene rotates every 10 s, starting at 10 s, and stops once the
     /// game has ended.
     /// </summary>
-    private float nextBulletTime = 10;
+    private float nextTerrainChangeTime = 10;
 
 
     public void Start()
@@ -36,9 +36,9 @@ public class GameModeController : MonoBehaviour
 
     public void Update(){
 
-        if (modoSeleccionado == MODO_TERRAIN_CHANGE && !gameController.juegoAcabado && Time.timeSinceLevelLoad > nextBulletTime){
+        if (modoSeleccionado == MODO_TERRAIN_CHANGE && !gameController.juegoAcabado && Time.timeSinceLevelLoad > nextTerrainChangeTime){
             escenarioController.SpawnearNuevoEscenario();
-            nextBulletTime = Time.timeSinceLevelLoad + 10;
+            nextTerrainChangeTime = Time.timeSinceLevelLoad + 10;
         }
     }
 

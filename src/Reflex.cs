@@ -11,7 +11,7 @@ public class Reflex : CardTemplate
     public AudioClip UpTimeFX;
 
     public AudioSource slowTime;
-    private float nextShotTime;
+    private float nextTimeDesactivate;
     private bool activado;
     SkillsFX skillsFX;
     ComandanteIA commandante;
@@ -28,7 +28,7 @@ public class Reflex : CardTemplate
     {
         // Time.timeSinceLevelLoad is scaled by Time.timeScale. At 0.3 the 4 s of game time
         // therefore last about 13 s of real time.
-        if (activado && Time.timeSinceLevelLoad > nextShotTime)
+        if (activado && Time.timeSinceLevelLoad > nextTimeDesactivate)
         {
             // This undoes exactly the amount that AumentarSpeedPorcentaje reported when the card
             // was triggered, not a recomputed value.
@@ -55,7 +55,7 @@ public class Reflex : CardTemplate
         // The percentage grows with the level, e.g. 30 + 30 * 2 = 90 at level 2.
         cantidadSlowDespues = commandante.AumentarSpeedPorcentaje(speedAumentado + (speedAumentadoPerLevel * currentLevel));
         Time.timeScale = timeScale;
-        nextShotTime = Time.timeSinceLevelLoad + msDuration / 1000;
+        nextTimeDesactivate = Time.timeSinceLevelLoad + msDuration / 1000;
         slowTime.Play();
         DesactivateCard();
     }

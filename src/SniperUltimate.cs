@@ -12,7 +12,7 @@ public class SniperUltimate : CardTemplate
     public int damage;
     public int boomerangHits;
     public float msBetweenShots = 800;
-    private float nextTimeDesactivate;
+    private float nextShotTime;
     private bool activado;
     private int shotCounts;
     public AudioClip audioFX;
@@ -30,9 +30,8 @@ public class SniperUltimate : CardTemplate
 
     private void Update()
     {
-        // nextTimeDesactivate here is the time of the next shot. Each shot resets it until the
-        // count is reached.
-        if (activado && Time.timeSinceLevelLoad > nextTimeDesactivate)
+        // Each shot sets nextShotTime for the next one until the count is reached.
+        if (activado && Time.timeSinceLevelLoad > nextShotTime)
         {
             Shot();
         }
@@ -70,7 +69,7 @@ public class SniperUltimate : CardTemplate
         }
         projectilBoomerang.SetBoomerangHits(boomerangHits);
         shotCounts++;
-        nextTimeDesactivate = Time.timeSinceLevelLoad + msBetweenShots / 1000;
+        nextShotTime = Time.timeSinceLevelLoad + msBetweenShots / 1000;
         if (shotCounts >= numProjectiles)
         {
             activado = false;

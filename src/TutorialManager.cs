@@ -279,7 +279,7 @@ public class TutorialManager : MonoBehaviour {
 					ultimateSkillContainer.transform.SetParent(parentBeforeFocus2);
 					// This is delayed two seconds and runs only if no other event has moved past
 					// step 19.
-					StartCoroutine(SiguientePasoTras2SegundosPaso15());
+					StartCoroutine(SiguientePasoTras2SegundosPaso19());
 					break;
 
 				case 20:
@@ -425,7 +425,7 @@ public class TutorialManager : MonoBehaviour {
 		SiguientePaso();
 	}
 
-	private IEnumerator SiguientePasoTras2SegundosPaso15()
+	private IEnumerator SiguientePasoTras2SegundosPaso19()
 	{
 		yield return new WaitForSeconds(2);
 		if (currentStep == 19)
