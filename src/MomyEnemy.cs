@@ -89,16 +89,16 @@ public class MomyEnemy : EnemyIA {
     IEnumerator AttackRoutineExplosion() {
         Color initialColour = skinMaterial.color;
         Color flashColour = Color.red;
-        float spawnTimer = 0;
-        float tileFlashSpeed = 4;
-        float spawnDelay = 1;
-        while (spawnTimer < spawnDelay) {
-            skinMaterial.color = Color.Lerp(initialColour, flashColour, Mathf.PingPong(spawnTimer * tileFlashSpeed, 1));
-            spawnTimer += Time.deltaTime;
+        float fuseTimer = 0;
+        float flashSpeed = 4;
+        float fuseDuration = 1;
+        while (fuseTimer < fuseDuration) {
+            skinMaterial.color = Color.Lerp(initialColour, flashColour, Mathf.PingPong(fuseTimer * flashSpeed, 1));
+            fuseTimer += Time.deltaTime;
             yield return null;
         }
 
-        GameObject effect = Instantiate(explosionEffectPrefab, transform.position, explosionEffectPrefab.transform.rotation);
+        Instantiate(explosionEffectPrefab, transform.position, explosionEffectPrefab.transform.rotation);
         // Damage depends on distance when it explodes, not when the fuse started.
         float distance = Vector3.Distance(transform.position, target.position);
         if (distance <= explosionDistance) {
