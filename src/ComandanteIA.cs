@@ -52,13 +52,13 @@ public class ComandanteIA : LivingEntity, ISlowable
         // renderers.
         material = GetComponentsInChildren<Renderer>()[1].material;
         animandoInicialmente = true;
-        Character devastador = DataSingleton.Instance.RecuperarCharacter(personajeSeleccionado);
+        Character personaje = DataSingleton.Instance.RecuperarCharacter(personajeSeleccionado);
 
         //Sumamos los stats bases
-        AumentarVidaMaximaYCurar(devastador.hpBase + DEngine.instance.HP);
-        speed += DEngine.instance.Speed + devastador.speedBase;
-        gun.damage += devastador.bulletDamageBase;
-        gun.msBetweenShoots -= devastador.shotSpeed;
+        AumentarVidaMaximaYCurar(personaje.hpBase + DEngine.instance.HP);
+        speed += DEngine.instance.Speed + personaje.speedBase;
+        gun.damage += personaje.bulletDamageBase;
+        gun.msBetweenShoots -= personaje.shotSpeed;
 
         //Recibiendo mas daño
         if (GameModeController.modoSeleccionado == GameModeController.MODO_CRAZY)
@@ -192,10 +192,9 @@ public class ComandanteIA : LivingEntity, ISlowable
             AnimMove(moveVector);
             // The joystick axes are negated here, which suits the camera's point of view.
             Vector3 nextPosition = transform.position + new Vector3(-moveVector.x, 0, -moveVector.z);
-            float m = Vector3.Distance(transform.position, nextPosition);
             // Distance counts the joystick input, not the actual step, so it still counts when the
             // move is blocked by the arena bounds.
-            missionController.pasosRecorridos += m;
+            missionController.pasosRecorridos += Vector3.Distance(transform.position, nextPosition);
             Vector3 newPosition = Vector3.Lerp(transform.position, nextPosition, speed * Time.deltaTime);
             // A step that would leave the arena rectangle is dropped completely, not clamped, so
             // the commander stops at the edge.
