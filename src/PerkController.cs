@@ -165,8 +165,8 @@ public class PerkController : MonoBehaviour {
                         if (Time.timeSinceLevelLoad >= nextTimeToSpawnMine)
                         {
                             skillFX.PlayClip(mineSFX);
-                            Vector3 targetPosition2 = new Vector3(player.transform.position.x, 0, player.transform.position.z);
-                            Instantiate(minePrefab, targetPosition2, player.transform.rotation);
+                            Vector3 minePosition = new Vector3(player.transform.position.x, 0, player.transform.position.z);
+                            Instantiate(minePrefab, minePosition, player.transform.rotation);
                             nextTimeToSpawnMine = Time.timeSinceLevelLoad + 20;
                         }
 
@@ -182,8 +182,7 @@ public class PerkController : MonoBehaviour {
                                 radio *= 1.25f;
                             }
                             Instantiate(explosionEffectPrefab, player.transform.position, explosionEffectPrefab.transform.rotation);
-                            GameObject[] gos;
-                            gos = enemyController.GetAllEnemies();
+                            GameObject[] gos = enemyController.GetAllEnemies();
                             foreach (GameObject go in gos)
                             {
                                 // Entries from GetAllEnemies can be destroyed objects, which
@@ -206,8 +205,7 @@ public class PerkController : MonoBehaviour {
                         // frame.
                         if (Time.timeSinceLevelLoad >= nexztTimeOneMinDie && !gameController.alreadyRevived)
                         {
-                            LivingEntity le = player.GetComponent<LivingEntity>();
-                            le.Die();
+                            player.GetComponent<LivingEntity>().Die();
                         }
                         break;
 
@@ -216,8 +214,8 @@ public class PerkController : MonoBehaviour {
                         // mine appears on the next frame, then every 20 seconds.
                         if (Time.timeSinceLevelLoad >= nextTimeToSpawnPlasmaMine)
                         {
-                            Vector3 targetPosition4 = new Vector3(player.transform.position.x, 0, player.transform.position.z);
-                            Instantiate(minePlasmaPrefab, targetPosition4, player.transform.rotation);
+                            Vector3 plasmaMinePosition = new Vector3(player.transform.position.x, 0, player.transform.position.z);
+                            Instantiate(minePlasmaPrefab, plasmaMinePosition, player.transform.rotation);
                             nextTimeToSpawnPlasmaMine = Time.timeSinceLevelLoad + 20;
                             skillFX.PlayClip(mineSFX);
                         }
@@ -225,8 +223,8 @@ public class PerkController : MonoBehaviour {
                     case 29:
                         if (Time.timeSinceLevelLoad >= nextTimeToSpawnPoisonMine)
                         {
-                            Vector3 targetPosition3 = new Vector3(player.transform.position.x, 0, player.transform.position.z);
-                            Instantiate(minePoisonPrefab, targetPosition3, player.transform.rotation);
+                            Vector3 poisonMinePosition = new Vector3(player.transform.position.x, 0, player.transform.position.z);
+                            Instantiate(minePoisonPrefab, poisonMinePosition, player.transform.rotation);
                             nextTimeToSpawnPoisonMine = Time.timeSinceLevelLoad + 20;
                             skillFX.PlayClip(mineSFX);
                         }
@@ -248,8 +246,8 @@ public class PerkController : MonoBehaviour {
                     case 39:
                         if (Time.timeSinceLevelLoad >= nextTimeSpawnTornado)
                         {
-                            Vector3 targetPosition5 = new Vector3(player.transform.position.x, 0, player.transform.position.z);
-                            Instantiate(tornadoPrefab, targetPosition5, player.transform.rotation);
+                            Vector3 tornadoPosition = new Vector3(player.transform.position.x, 0, player.transform.position.z);
+                            Instantiate(tornadoPrefab, tornadoPosition, player.transform.rotation);
                             nextTimeSpawnTornado = Time.timeSinceLevelLoad + 20;
                             skillFX.PlayClip(tornadoFX);
                         }
@@ -257,8 +255,8 @@ public class PerkController : MonoBehaviour {
                     case 40:
                         if (Time.timeSinceLevelLoad >= nextTimeSpwanStaticOrb)
                         {
-                            Vector3 targetPosition6 = new Vector3(player.transform.position.x, 0, player.transform.position.z);
-                            Instantiate(staticOrbPrefab, targetPosition6, player.transform.rotation);
+                            Vector3 staticOrbPosition = new Vector3(player.transform.position.x, 0, player.transform.position.z);
+                            Instantiate(staticOrbPrefab, staticOrbPosition, player.transform.rotation);
                             nextTimeSpwanStaticOrb = Time.timeSinceLevelLoad + 20;
                             skillFX.PlayClip(staticOrbFX);
                         }
@@ -491,8 +489,8 @@ public class PerkController : MonoBehaviour {
             case 35:
                 // Range(0, 6) yields 0 to 5, so death has a 1 in 6 chance and a full heal has 5 in
                 // 6.
-                int randomIndexSimon = UnityEngine.Random.Range(0, 6);
-                if (randomIndexSimon == 5)
+                int rouletteRoll = UnityEngine.Random.Range(0, 6);
+                if (rouletteRoll == 5)
                 {
                     NO_REVIVIR = true;
                     playerEntity.Die();
