@@ -97,7 +97,7 @@ public class Mission : ScriptableObject
         cantidadACompletar = cantidadACompletarBase + cantidadACalcular; 
         // The reward multiplier is rank / 4 rounded up, e.g. rank 5 gives 2. Rank 0 gives 0, which
         // makes both reward and experience zero.
-        int porcentajeParaRecompensa = (int)System.Math.Ceiling((double)(rank * 0.25f));
+        int porcentajeParaRecompensa = (int)System.Math.Ceiling(rank * 0.25f);
         recompensa = recompensaBase * porcentajeParaRecompensa;
         experienciaGanada = experienciaGanadaBase * porcentajeParaRecompensa;
         // The title may hold a {0} placeholder, which is replaced with the target amount.

@@ -21,7 +21,7 @@ public class PowerShoot : CardTemplate
     public override void TriggerPower()
     {
         base.TriggerPower();
-        Projectile projectile = Instantiate(projectilPrefab, gunMuzzle.position, gunMuzzle.rotation) as Projectile;
+        Projectile projectile = Instantiate(projectilPrefab, gunMuzzle.position, gunMuzzle.rotation);
         projectile.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
         projectile.setVelocity(projectilSpeed);
         // The damage grows linearly with the card level, e.g. 10 + 5 * 3 = 25 at level 3.

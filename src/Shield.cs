@@ -38,7 +38,7 @@ public class Shield : CardTemplate
     public override void TriggerPower()
     {
         base.TriggerPower();
-        fxToDestroy = (GameObject)Instantiate(shieldFX, shieldFX.transform.position, shieldFX.transform.rotation);
+        fxToDestroy = Instantiate(shieldFX, shieldFX.transform.position, shieldFX.transform.rotation);
         // The false argument keeps the prefab's local position and rotation, which places the
         // effect relative to the player.
         fxToDestroy.transform.SetParent(spawnTransform, false);
