@@ -37,10 +37,9 @@ public class CloudsControllers : MonoBehaviour
     private void SpawnRandomCloud()
     {
         int nube = Random.Range(0, cloudsArray.Length);
-        Vector3 position = new Vector3();
         // The int Random.Range excludes the maximum, so the offsets are x from -7 to 9 and z from
         // -7 to 3.
-        position = this.transform.position + new Vector3(Random.Range(-7, 10), 0.2f, Random.Range(-7, 4));
+        Vector3 position = this.transform.position + new Vector3(Random.Range(-7, 10), 0.2f, Random.Range(-7, 4));
         Instantiate(cloudsArray[nube],position,Quaternion.identity);
     }
 }

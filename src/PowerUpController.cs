@@ -67,17 +67,16 @@ public class PowerUpController : MonoBehaviour {
         for (int i = 0; i <= 8; i++) {
             // Random.Range with ints excludes the max, so offsets are x in -7..9 and z in -7..3.
             randomPositionVector = transform.position + new Vector3(UnityEngine.Random.Range(-7, 10), 0.2f, UnityEngine.Random.Range(-7, 4));
-            GameObject newPwmrUp = Instantiate(powerUps[0], randomPositionVector + Vector3.up * .15f, Quaternion.identity);
-            PowerUp pU = newPwmrUp.GetComponent<PowerUp>();
+            GameObject newPowerUp = Instantiate(powerUps[0], randomPositionVector + Vector3.up * .15f, Quaternion.identity);
+            PowerUp pU = newPowerUp.GetComponent<PowerUp>();
             pU.ActivatePowerUp += ActivatePowerUp;
         }
     }
 
     public void DropRandomPowerUpRandomPosition() {
-        Vector3 randomPositionVector= new Vector3();
-        randomPositionVector = transform.position + new Vector3(UnityEngine.Random.Range(-7,10), 0.2f, UnityEngine.Random.Range(-7, 4));
-        GameObject newPwmrUp = Instantiate(powerUps[UnityEngine.Random.Range(0, powerUps.Length)], randomPositionVector + Vector3.up * .15f, Quaternion.identity);
-        PowerUp pU = newPwmrUp.GetComponent<PowerUp>();
+        Vector3 randomPositionVector = transform.position + new Vector3(UnityEngine.Random.Range(-7,10), 0.2f, UnityEngine.Random.Range(-7, 4));
+        GameObject newPowerUp = Instantiate(powerUps[UnityEngine.Random.Range(0, powerUps.Length)], randomPositionVector + Vector3.up * .15f, Quaternion.identity);
+        PowerUp pU = newPowerUp.GetComponent<PowerUp>();
         pU.ActivatePowerUp += ActivatePowerUp;
 
     }
@@ -93,8 +92,8 @@ public class PowerUpController : MonoBehaviour {
 
     public void DropearPowerUp(Vector3 position) {
         if (dropearPowerUps) {
-            GameObject newPwmrUp = Instantiate(powerUps[UnityEngine.Random.Range(0, powerUps.Length)], position + Vector3.up * .15f, Quaternion.identity);
-            PowerUp pU = newPwmrUp.GetComponent<PowerUp>();
+            GameObject newPowerUp = Instantiate(powerUps[UnityEngine.Random.Range(0, powerUps.Length)], position + Vector3.up * .15f, Quaternion.identity);
+            PowerUp pU = newPowerUp.GetComponent<PowerUp>();
             pU.ActivatePowerUp += ActivatePowerUp;
         }
         
