@@ -67,19 +67,19 @@ public class DeckController : MonoBehaviour
     {
         if (Time.timeSinceLevelLoad > nextTimeCard)
         {
-            float multiply = msBetweenCards;
+            float msUntilNextCard = msBetweenCards;
             if (PerkController.PERK_MORE_CARDS_ACTIVE)
             {
-                multiply *= 0.7f;
+                msUntilNextCard *= 0.7f;
             }
 
             if(GameModeController.modoSeleccionado == GameModeController.MODO_CRAZY)
             {
                 // Mode 2 halves the wait. With the perk too, 1000 ms becomes 1000 * 0.7 / 2 = 350
                 // ms.
-                multiply /= 2;
+                msUntilNextCard /= 2;
             }
-            nextTimeCard = Time.timeSinceLevelLoad + (multiply / 1000);
+            nextTimeCard = Time.timeSinceLevelLoad + (msUntilNextCard / 1000);
             // The timer is reset even when the hand is full, in which case GetNewCard adds
             // nothing.
             GetNewCard();
