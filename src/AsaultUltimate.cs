@@ -48,7 +48,7 @@ public class AsaultUltimate : CardTemplate
             for (int i = 0; i < 12; i++)
             {
                 // Projectiles come from a shared pool found by tag, not from Instantiate.
-                Projectile projectil = pool.GetObject(spawnTransform.position, rotacion).GetComponent<Projectile>(); ;
+                Projectile projectil = pool.GetObject(spawnTransform.position, rotacion).GetComponent<Projectile>();
                 projectil.setVelocity(projectilSpeed);
                 if (PerkController.PERK_POWER_SPECIAL_ATTACK_ACTIVE)
                 {

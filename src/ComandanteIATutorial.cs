@@ -42,8 +42,7 @@ public class ComandanteIATutorial : ComandanteIA
         // The distance added is the horizontal length of moveVector. Movement counts from Start,
         // so metres walked before step 2 also count toward the 20.
         Vector3 currentPos = this.transform.position + new Vector3(-moveVector.x,0,-moveVector.z);
-        var aux = Vector3.Distance(this.transform.position, currentPos);
-        distance += aux;
+        distance += Vector3.Distance(this.transform.position, currentPos);
         // Step 2 ends once 20 units of movement have added up. The step check keeps this from
         // firing at any other step.
         if (distance >= 20 && tutorialManager.currentStep == 2)

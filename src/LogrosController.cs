@@ -161,7 +161,7 @@ public class LogrosController : MonoBehaviour
         }
 
         // Steps through achievement ids one per use, so repeated use completes them in order.
-        currentId = ++currentId;
+        currentId++;
     }
 
 
@@ -368,7 +368,6 @@ public class LogrosController : MonoBehaviour
         bool animacionTerminada = false;
         while (!salir)
         {
-            int listalo = listaLogrosToShow.Count;
             // Assumes the queue is not empty; LogroCompletado always adds before starting this
             // coroutine.
             Logro logroAMostrar = listaLogrosToShow[0];
@@ -402,7 +401,6 @@ public class LogrosController : MonoBehaviour
                 // achievement without hiding the panel.
                 panelAnimator.SetTrigger("Again");
             }
-            listalo = listaLogrosToShow.Count;
         }
         courutineWorking = false;
     }

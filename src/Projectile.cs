@@ -55,8 +55,7 @@ public class Projectile : MonoBehaviour
 		{
 			speedFactor *= 1.75f;
 		}
-		float s = speedFactor * Time.deltaTime;
-		transform.Translate (Vector3.forward * s);
+		transform.Translate (Vector3.forward * (speedFactor * Time.deltaTime));
 
 	}
 

@@ -88,8 +88,7 @@ public class Stat
         // Gives the stat 5 base time minus valorTotal in seconds. Because valorTotal for stat 5 is
         // already divided by 1000 and is divided again here, the two terms are on different
         // scales.
-        string velocidadFinal = ((valorBase - (currentLevel * valorPorNivel)) / 1000 - valorTotal/1000).ToString("0.00");
-        return velocidadFinal;
+        return ((valorBase - (currentLevel * valorPorNivel)) / 1000 - valorTotal/1000).ToString("0.00");
     }
 
     // Calculamos el valor total de la habilidad
