@@ -38,7 +38,7 @@ public class SpiralShoot : CardTemplate
 
     public void Shoot()
     {
-        Projectile projectile = Instantiate(projectilPrefab, new Vector3(posicionDisparo.position.x, posicionDisparo.position.y, posicionDisparo.position.z), rotacion);
+        Projectile projectile = Instantiate(projectilPrefab, posicionDisparo.position, rotacion);
         projectile.setVelocity(projectilSpeed);
         projectile.setDamage(damage);
         // Each shot turns 20 degrees around the up axis, so 18 shots complete a full circle.
