@@ -251,7 +251,7 @@ namespace UnityEngine
                     if (c is MonoBehaviour mb && IsLive(c.gameObject)) EndScript(mb);
                     c.destroyed = true;
                     c.gameObject.components.Remove(c);
-                    if (c is MonoBehaviour m2) behaviours.Remove(m2);
+                    if (c is MonoBehaviour script) behaviours.Remove(script);
                     break;
                 case ScriptableObject so:
                     so.destroyed = true;

@@ -19,8 +19,8 @@ namespace UnityEngine
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
-            Type tt = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
-            transform = (Transform)Activator.CreateInstance(tt, true);
+            Type transformType = Array.Find(components, t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform);
+            transform = (Transform)Activator.CreateInstance(transformType, true);
             Attach(transform);
             FrameLoop.Register(this);
             foreach (Type t in components) if (!typeof(Transform).IsAssignableFrom(t)) AddComponent(t);
@@ -90,9 +90,9 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             if (activeSelfField == value || destroyed) return;
-            bool was = activeInHierarchy;
+            bool wasActive = activeInHierarchy;
             activeSelfField = value;
-            FrameLoop.ActiveChanged(this, was);
+            FrameLoop.ActiveChanged(this, wasActive);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

@@ -74,7 +74,7 @@ namespace UnityEngine
         {
             if (p == parentField) return;
             Vector3 wp = position; Quaternion wr = rotation; Vector3 ws = lossyScale;
-            bool was = gameObject.activeInHierarchy;
+            bool wasActive = gameObject.activeInHierarchy;
             AttachTo(p);
             if (worldPositionStays)
             {
@@ -84,7 +84,7 @@ namespace UnityEngine
                 localScale = new Vector3(Div(ws.x, ps.x), Div(ws.y, ps.y), Div(ws.z, ps.z));
             }
             if (p != null) SetScene(p.gameObject.scene, p.gameObject.isAsset);
-            FrameLoop.ActiveChanged(gameObject, was);
+            FrameLoop.ActiveChanged(gameObject, wasActive);
         }
 
         internal void AttachTo(Transform p)
