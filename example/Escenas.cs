@@ -421,28 +421,28 @@ public static class Escenas
 
         // the canvas: positions are screen pixels (1920 x 1080, origin bottom left)
         GameObject canvas = Ui("Canvas", null, 0, 0, 1920, 1080, typeof(Canvas), typeof(GraphicRaycaster));
-        Transform c0 = canvas.transform;
-        GameObject zonaJuego = Ui("ZonaJuego", c0, 960, 650, 1920, 860, typeof(Image));
+        Transform lienzo = canvas.transform;
+        GameObject zonaJuego = Ui("ZonaJuego", lienzo, 960, 650, 1920, 860, typeof(Image));
 
-        GameObject panelIzq = Ui("PanelIzquierdo", c0, 300, 960, 560, 220);
+        GameObject panelIzq = Ui("PanelIzquierdo", lienzo, 300, 960, 560, 220);
         Slider hp = Barra("BarraVida", panelIzq.transform, 0, 50);
         Slider exp = Barra("BarraExp", panelIzq.transform, 0, -20);
         TextMeshProUGUI nivel = Texto("Nivel", panelIzq.transform, -240, -20);
-        GameObject puntos = Ui("Puntuacion", c0, 960, 1030, 400, 60);
+        GameObject puntos = Ui("Puntuacion", lienzo, 960, 1030, 400, 60);
         TextMeshProUGUI puntosTxt = Texto("Texto", puntos.transform, 0, 0);
-        GameObject combo = Ui("Combo", c0, 1700, 1000, 300, 80);
+        GameObject combo = Ui("Combo", lienzo, 1700, 1000, 300, 80);
         TextMeshProUGUI comboTxt = Texto("Texto", combo.transform, 0, 0, "X0");
-        GameObject barraUlt = Ui("BarraUltimate", c0, 1700, 500, 80, 400);
+        GameObject barraUlt = Ui("BarraUltimate", lienzo, 1700, 500, 80, 400);
         Slider especial = Barra("Barra", barraUlt.transform, 0, 0);
-        GameObject contUlt = Ui("ContenedorUltimate", c0, 1700, 250, 200, 280);
-        GameObject iconoUlt = Ui("UltimateIcono", c0, 1700, 760, 150, 210, typeof(Image));
+        GameObject contUlt = Ui("ContenedorUltimate", lienzo, 1700, 250, 200, 280);
+        GameObject iconoUlt = Ui("UltimateIcono", lienzo, 1700, 760, 150, 210, typeof(Image));
         iconoUlt.AddComponent(tutorial ? typeof(DraggableTutorial) : typeof(Draggable));
         Ui("Icono", iconoUlt.transform, 0, 30, 120, 120, typeof(Image));
         Texto("Titulo", iconoUlt.transform, 0, -80);
 
-        GameObject baraja = Ui("Baraja", c0, 960, 110, 5000, 1400);
+        GameObject baraja = Ui("Baraja", lienzo, 960, 110, 5000, 1400);
         baraja.transform.localScale = new Vector3(0.15f, 0.15f, 1);
-        GameObject joystick = Ui("Joystick", c0, 260, 240, 300, 300, typeof(Image));
+        GameObject joystick = Ui("Joystick", lienzo, 260, 240, 300, 300, typeof(Image));
 
         // the GameController object and its sibling controllers
         GameObject gcObj = Nuevo("GameController", null, typeof(AudioSource));
@@ -511,7 +511,7 @@ public static class Escenas
         gc.spawnObjectTest = P("Zombie");
 
         // level-up talents: the group starts hidden, the panel inside it is active
-        GameObject grupoTalentos = Ui("GrupoTalentos", c0, 960, 540, 1920, 1080);
+        GameObject grupoTalentos = Ui("GrupoTalentos", lienzo, 960, 540, 1920, 1080);
         grupoTalentos.SetActive(false);
         GameObject panelTalentos = Ui("PanelTalentos", grupoTalentos.transform, 0, 0, 1200, 800, typeof(Image));
         Anim(panelTalentos, "Visible", "PerkEnter>Visible");
@@ -528,19 +528,19 @@ public static class Escenas
         Boton("Elegir", panelTalentos.transform, 0, -300, talentos.SeleccionarPerk);
         gc.perkGroup = grupoTalentos;
 
-        GameObject dialogo = Panel("DialogoRevivir", c0, false, typeof(DialogRevive));
+        GameObject dialogo = Panel("DialogoRevivir", lienzo, false, typeof(DialogRevive));
         DialogRevive revive = dialogo.GetComponent<DialogRevive>();
         Texto("Pregunta", dialogo.transform, 0, 150, "Watch an ad to come back to life?");
         Boton("Revivir", dialogo.transform, -200, -150, revive.Aceptar);
         Boton("Rendirse", dialogo.transform, 200, -150, revive.Rechazar);
         gc.dialogRevive = revive;
 
-        GameObject revivido = Panel("InfoRevivido", c0, false);
+        GameObject revivido = Panel("InfoRevivido", lienzo, false);
         Texto("Texto", revivido.transform, 0, 150, "You are back!");
         Boton("Continuar", revivido.transform, 0, -150, () => { revivido.SetActive(false); gc.Unpause(); });
         gc.reviveDialog = revivido;
 
-        GameObject final = Panel("PanelFinal", c0, false, typeof(EndGamePanel));
+        GameObject final = Panel("PanelFinal", lienzo, false, typeof(EndGamePanel));
         EndGamePanel panelFinal = final.GetComponent<EndGamePanel>();
         panelFinal.scoreText = Texto("Puntuacion", final.transform, 0, 200);
         panelFinal.dineroText = Texto("Dinero", final.transform, 0, 100);
@@ -548,12 +548,12 @@ public static class Escenas
         Boton("JugarOtraVez", final.transform, 0, -250, pantallas.NuevaPartida);
         gc.endGamePanelController = final;
 
-        GameObject pausa = Panel("MenuPausa", c0, false);
+        GameObject pausa = Panel("MenuPausa", lienzo, false);
         Texto("Texto", pausa.transform, 0, 150, "Paused");
         Boton("Reanudar", pausa.transform, 0, -150, () => { gc.Unpause(); pausa.SetActive(false); });
         gc.pauseMenuObject = pausa;
 
-        GameObject miniTuto = Panel("MiniTutorial", c0, false);
+        GameObject miniTuto = Panel("MiniTutorial", lienzo, false);
         string[] avisos = { "Power-ups drop now: walk over them!", "Mummies are coming: they explode next to you!",
             "Clouds appear in the arena: walk into them!", "A giant zombie is coming: it hits hard and far!" };
         var paginas = new GameObject[4];
@@ -569,12 +569,12 @@ public static class Escenas
         mini.cloudGameObject = paginas[2];
         mini.giantZombieGameObject = paginas[3];
 
-        GameObject toast = Ui("Toast", c0, 960, 300, 1200, 100, typeof(AnimatorUIManager));
+        GameObject toast = Ui("Toast", lienzo, 960, 300, 1200, 100, typeof(AnimatorUIManager));
         AnimatorUIManager avisosUi = toast.GetComponent<AnimatorUIManager>();
         avisosUi.toastText = Texto("Texto", toast.transform, 0, 0);
         avisosUi.toastAnimator = Anim(toast, "Oculto", "Toast>Mostrar");
 
-        GameObject panelLogro = Panel("PanelLogro", c0, false, typeof(LogroPanel));
+        GameObject panelLogro = Panel("PanelLogro", lienzo, false, typeof(LogroPanel));
         LogroPanel logro = panelLogro.GetComponent<LogroPanel>();
         logro.tituloText = Texto("Titulo", panelLogro.transform, 0, 200);
         logro.descripcionText = Texto("Descripcion", panelLogro.transform, 0, 100);
@@ -587,7 +587,7 @@ public static class Escenas
         if (tutorial)
         {
             Add<VirtualJoystickTutorial>(joystick);
-            Guia(c0, gc, joystick, baraja, panelIzq, new[] { exp.gameObject, nivel.gameObject }, barraUlt, contUlt, puntos, combo,
+            Guia(lienzo, gc, joystick, baraja, panelIzq, new[] { exp.gameObject, nivel.gameObject }, barraUlt, contUlt, puntos, combo,
                 zonaJuego, grupoTalentos);
         }
         else
@@ -596,17 +596,17 @@ public static class Escenas
         }
 
         // gamepad cursor, drawn last (on top)
-        GameObject cursor = Ui("Cursor", c0, 960, 540, 40, 40, typeof(Image));
+        GameObject cursor = Ui("Cursor", lienzo, 960, 540, 40, 40, typeof(Image));
         GameObject flecha = Ui("Flecha", cursor.transform, 0, 0, 40, 40, typeof(Image));
         flecha.SetActive(false);
         Add<JoystickCursor>(cursor, j => { j.gr = canvas.GetComponent<GraphicRaycaster>(); j.cursorImage = flecha.GetComponent<Image>(); });
     }
 
     // The tutorial's guide: the overlay that takes screen touches, its text and the parts it shows one by one.
-    static void Guia(Transform c0, GameController gc, GameObject joystick, GameObject baraja, GameObject panelIzq, GameObject[] exp,
+    static void Guia(Transform lienzo, GameController gc, GameObject joystick, GameObject baraja, GameObject panelIzq, GameObject[] exp,
         GameObject barraUlt, GameObject contUlt, GameObject puntos, GameObject combo, GameObject zonaJuego, GameObject talentos)
     {
-        GameObject guia = Ui("Tutorial", c0, 960, 540, 1920, 1080, typeof(Image), typeof(EventTrigger));
+        GameObject guia = Ui("Tutorial", lienzo, 960, 540, 1920, 1080, typeof(Image), typeof(EventTrigger));
         TutorialManager tm = Nuevo("TutorialManager", null).AddComponent<TutorialManager>();
         var toque = new EventTrigger.Entry { eventID = EventTriggerType.PointerClick };
         toque.callback.AddListener(_ => tm.ScreenTouched());

@@ -16,7 +16,7 @@ public static class Program
         int[] elegidas = numeros.Skip(2).ToArray();
         Escenas.Registrar();
         // the menu offers only modes 0-8, characters 0-3 and the cards the game has
-        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1) || modo > 8 || personaje > 3
+        if (!tutorial && (args.Length == 0 || args[0] != "game" || numeros.Contains(-1) || modo > GameModeController.MODO_DOBLE_EXP || personaje > 3
             || elegidas.Any(id => !CardsSinlgeton.Instance.cards.Any(carta => carta.idCard == id))))
         {
             Console.WriteLine("usage: game [mode 0-8] [character 0-3] [card ids, mode 3] | tutorial");
