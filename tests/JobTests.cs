@@ -507,7 +507,14 @@ public class JobTests : Mundo
 
     // Mode 4 (terrain change) is Job12.
     [Theory]
-    [InlineData(0)] [InlineData(1)] [InlineData(2)] [InlineData(3)] [InlineData(5)] [InlineData(6)] [InlineData(7)] [InlineData(8)]
+    [InlineData(GameModeController.MODO_EASY)]
+    [InlineData(GameModeController.MODO_NORMAL)]
+    [InlineData(GameModeController.MODO_CRAZY)]
+    [InlineData(GameModeController.MODO_CARD_PICKER)]
+    [InlineData(GameModeController.MODO_NO_DEFENSE_SKILL)]
+    [InlineData(GameModeController.MODO_HARD)]
+    [InlineData(GameModeController.MODO_DOBLE_ZOMMBI)]
+    [InlineData(GameModeController.MODO_DOBLE_EXP)]
     public void Job11_GameModes(int modo)
     {
         Elegir(4, 5, 7, 12, 13);
@@ -516,12 +523,12 @@ public class JobTests : Mundo
         float inicio = Time.timeSinceLevelLoad;
         switch (modo)
         {
-            case 0:
-            case 1:
+            case GameModeController.MODO_EASY:
+            case GameModeController.MODO_NORMAL:
                 Hasta(() => Enemigos.GetAllEnemies().Length > 0, 5);
-                Assert.InRange(Time.timeSinceLevelLoad - inicio, modo == 0 ? 3.9f : 1.9f, modo == 0 ? 4.1f : 2.1f);
+                Assert.InRange(Time.timeSinceLevelLoad - inicio, modo == GameModeController.MODO_EASY ? 3.9f : 1.9f, modo == GameModeController.MODO_EASY ? 4.1f : 2.1f);
                 break;
-            case 2:
+            case GameModeController.MODO_CRAZY:
                 Assert.Equal(250, Jugador.startingHealth);
                 // cards come at half the interval: two gaps fill 2980 / 2 ms apart
                 Object.Destroy(Cartas[0].gameObject);
@@ -531,20 +538,20 @@ public class JobTests : Mundo
                 Hasta(() => Cartas.Count == 5, 3);
                 Assert.InRange(Time.timeSinceLevelLoad - primera, 1.45f, 1.55f);
                 break;
-            case 3: Assert.All(Cartas, c => Assert.Contains(Titulo(c), "Cross Shot|Immune|Mass Hold|Sprint|Reflex".Split('|'))); break;
-            case 5:
+            case GameModeController.MODO_CARD_PICKER: Assert.All(Cartas, c => Assert.Contains(Titulo(c), "Cross Shot|Immune|Mass Hold|Sprint|Reflex".Split('|'))); break;
+            case GameModeController.MODO_NO_DEFENSE_SKILL:
                 Assert.Equal(125 * 1.25f, Jugador.startingHealth);
                 Assert.All(Cartas, c => Assert.False(CardsSinlgeton.Instance.cards.First(k => k.title == Titulo(c)).defensiveSkills));
                 break;
-            case 6:
+            case GameModeController.MODO_HARD:
                 EnemyIA duro = Zombie(3, 0);
                 Assert.Equal((60f, 20f), (duro.startingHealth, duro.damage));
                 break;
-            case 7:
+            case GameModeController.MODO_DOBLE_ZOMMBI:
                 Hasta(() => Enemigos.GetAllEnemies().Length > 0, 3);
                 Assert.Equal(2, Enemigos.GetAllEnemies().Length);
                 break;
-            case 8: Assert.Equal(125 / 2f, Jugador.startingHealth); break;
+            case GameModeController.MODO_DOBLE_EXP: Assert.Equal(125 / 2f, Jugador.startingHealth); break;
         }
     }
 

@@ -11,9 +11,9 @@ public class RuleTests : Mundo
 {
     // A 10 hit: easy mode halves it, then the damage-resist upgrade (level 1 = 1%), then thick skin (perk 14) x0.8.
     [Theory]
-    [InlineData(1, false, 9.9f)]
-    [InlineData(0, false, 4.95f)]
-    [InlineData(1, true, 7.92f)]
+    [InlineData(GameModeController.MODO_NORMAL, false, 9.9f)]
+    [InlineData(GameModeController.MODO_EASY, false, 4.95f)]
+    [InlineData(GameModeController.MODO_NORMAL, true, 7.92f)]
     public void DamageTaken_ModeThenResistThenThickSkin(int modo, bool pielGruesa, float dano)
     {
         Arena(modo);
@@ -102,10 +102,10 @@ public class RuleTests : Mundo
     // 10 experience from 1 on the bar: +40% (perk 21, rounded down), x2 (perk 26), x2 (mode 8), then the
     // exp-earned upgrade (level 1 = 1%) on the whole target.
     [Theory]
-    [InlineData(1, false, false, 11 * 1.01f)]
-    [InlineData(1, true, false, 15 * 1.01f)]
-    [InlineData(1, false, true, 21 * 1.01f)]
-    [InlineData(8, true, true, 57 * 1.01f)]
+    [InlineData(GameModeController.MODO_NORMAL, false, false, 11 * 1.01f)]
+    [InlineData(GameModeController.MODO_NORMAL, true, false, 15 * 1.01f)]
+    [InlineData(GameModeController.MODO_NORMAL, false, true, 21 * 1.01f)]
+    [InlineData(GameModeController.MODO_DOBLE_EXP, true, true, 57 * 1.01f)]
     public void ExperienceGained_PerksModeThenUpgrade(int modo, bool sabio, bool unMinutoMas, float barra)
     {
         Arena(modo);
@@ -132,10 +132,10 @@ public class RuleTests : Mundo
 
     // Seconds between spawns from the inspector's base: a 500 ms floor first, then perk 15 x1.2, crazy /2, easy x2.
     [Theory]
-    [InlineData(400, 1, false, 0.5f)]
-    [InlineData(400, 2, false, 0.25f)]
-    [InlineData(400, 0, false, 1)]
-    [InlineData(400, 1, true, 0.6f)]
+    [InlineData(400, GameModeController.MODO_NORMAL, false, 0.5f)]
+    [InlineData(400, GameModeController.MODO_CRAZY, false, 0.25f)]
+    [InlineData(400, GameModeController.MODO_EASY, false, 1)]
+    [InlineData(400, GameModeController.MODO_NORMAL, true, 0.6f)]
     public void SpawnInterval_FloorThenPerkAndModeFactors(float msBase, int modo, bool menosEnemigos, float intervalo)
     {
         Jugar(modo, aterrizar: false);
@@ -159,16 +159,16 @@ public class RuleTests : Mundo
         }
     }
 
-    // 3000 points and 2 gold pickups give 400; normal mode (0) x100/150, hard (6) x200/150; then perk 7 x2, perk 4 +1000,
+    // 3000 points and 2 gold pickups give 400; easy mode x100/150, hard x200/150; then perk 7 x2, perk 4 +1000,
     // +500 per perk 41.
     [Theory]
-    [InlineData(1, "", 400)]
-    [InlineData(0, "", 266)]
-    [InlineData(6, "", 533)]
-    [InlineData(1, "7", 800)]
-    [InlineData(1, "4", 1400)]
-    [InlineData(1, "41,41", 1400)]
-    [InlineData(0, "41,7,4", 266 * 2 + 1000 + 500)]
+    [InlineData(GameModeController.MODO_NORMAL, "", 400)]
+    [InlineData(GameModeController.MODO_EASY, "", 266)]
+    [InlineData(GameModeController.MODO_HARD, "", 533)]
+    [InlineData(GameModeController.MODO_NORMAL, "7", 800)]
+    [InlineData(GameModeController.MODO_NORMAL, "4", 1400)]
+    [InlineData(GameModeController.MODO_NORMAL, "41,41", 1400)]
+    [InlineData(GameModeController.MODO_EASY, "41,7,4", 266 * 2 + 1000 + 500)]
     public void ScoreToMoney_ByModeAndPerks(int modo, string perks, int dinero)
     {
         Arena(modo);
