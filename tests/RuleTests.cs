@@ -1,4 +1,4 @@
-// The rules and branches the jobs rest on, related cases grouped.
+// The rules and branches the game's features rest on, related cases grouped.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// One short test per job of the plan (section 6), each through the start's own scenes and commands.
+// One short test per feature of the game, each through the start's own scenes and commands.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +9,7 @@ using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
-public class JobTests : Mundo
+public class FeatureTests : Mundo
 {
     static List<Transform> Cartas
     {
@@ -40,7 +40,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job01_StartRun_DropsIn_ThenShootsAndSpawns()
+    public void StartRun_DropsIn_ThenShootsAndSpawns()
     {
         Jugar(aterrizar: false);
         Assert.True(Jugador.transform.position.y > 4 && !Gun.shoot && !Enemigos.enabled);
@@ -53,7 +53,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job01_TheStartRefusesAModeCharacterOrCardTheMenuDoesNotOffer()
+    public void TheStartRefusesAModeCharacterOrCardTheMenuDoesNotOffer()
     {
         foreach (string orden in new[] { "game 9", "game 1 7", "game 3 0 14 15 16 17 23" })
         {
@@ -63,7 +63,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job02_Joystick_MovesTheCommanderInsideTheArena()
+    public void Joystick_MovesTheCommanderInsideTheArena()
     {
         Arena();
         Orden("move 1 0");
@@ -83,7 +83,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job03_AutoAimShootsAndKills_EnemiesSink_MummyExplodes_GiantHitsFromAfar()
+    public void AutoAimShootsAndKills_EnemiesSink_MummyExplodes_GiantHitsFromAfar()
     {
         Jugar();
         SinOleadas();
@@ -114,7 +114,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job04_KillRewards_ExpScoreComboDropsAndTheFivePickups()
+    public void KillRewards_ExpScoreComboDropsAndTheFivePickups()
     {
         Arena();
         ScoreController puntos = De<ScoreController>();
@@ -159,7 +159,7 @@ public class JobTests : Mundo
 
     [Theory]
     [MemberData(nameof(Perks))]
-    public void Job05_LevelUpTalentChoice_AndPerkEffects(int perk)
+    public void LevelUpTalentChoice_AndPerkEffects(int perk)
     {
         Arena();
         EnemyIA zombie = Zombie(1, 0);
@@ -256,7 +256,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job06_HandOfFive_DoubleTapOrDragUsesACard_ThenItRefills()
+    public void HandOfFive_DoubleTapOrDragUsesACard_ThenItRefills()
     {
         Elegir(0, 1, 2, 6, 10);
         Jugar(GameModeController.MODO_CARD_PICKER);
@@ -282,7 +282,7 @@ public class JobTests : Mundo
 
     [Theory]
     [MemberData(nameof(Scripts))]
-    public void Job06_EveryCardsEffect(string script)
+    public void EveryCardsEffect(string script)
     {
         Card carta = CardsSinlgeton.Instance.cards.Single(c => c.cardScript.name == script);
         Elegir(new[] { 0, 1, 2, 6, 10 }.Except(new[] { carta.idCard }).Take(4).Append(carta.idCard).ToArray());
@@ -352,7 +352,7 @@ public class JobTests : Mundo
     // Characters 0-3: their health, then their ultimate once five kills fill the bar (perk 9 doubles each kill).
     [Theory]
     [InlineData(0, 125)] [InlineData(1, 155)] [InlineData(2, 115)] [InlineData(3, 120)]
-    public void Job07_UltimateBarFills_AndEachCharactersUltimate(int personaje, float vida)
+    public void UltimateBarFills_AndEachCharactersUltimate(int personaje, float vida)
     {
         Arena(personaje: personaje);
         Assert.Equal(vida, Jugador.startingHealth);
@@ -404,7 +404,7 @@ public class JobTests : Mundo
 
     [Theory]
     [InlineData(true)] [InlineData(false)]
-    public void Job08_DifficultyRamp_AndTheUnlockedEnemies(bool desbloqueados)
+    public void DifficultyRamp_AndTheUnlockedEnemies(bool desbloqueados)
     {
         Guardar("CloudOnce.MomiasMostradas", desbloqueados ? 1 : 0);
         Guardar("CloudOnce.GiantZombieMostradas", desbloqueados ? 1 : 0);
@@ -436,7 +436,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job09_DamageShield_DeathReviveByAdWithImmunity_ThenTheEnd()
+    public void DamageShield_DeathReviveByAdWithImmunity_ThenTheEnd()
     {
         Arena();
         Zombie(1.5f, 0);
@@ -479,7 +479,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job10_EndOfRun_PanelMoneyMissionsGamesPlayedAdAndCloudSave()
+    public void EndOfRun_PanelMoneyMissionsGamesPlayedAdAndCloudSave()
     {
         Guardar("VecesNotRewareded", 9);
         Mission matar = MissionsSingleton.Instance.missions.Single(m => m.idMision == 3);
@@ -505,7 +505,7 @@ public class JobTests : Mundo
         Assert.Contains("\"CloudOnce.DINERO\": " + Dinero, File.ReadAllText(Path.Combine(PlayerPrefs.Folder, "playerprefs.json")));
     }
 
-    // Mode 4 (terrain change) is Job12.
+    // Mode 4 (terrain change) has its own test, TerrainChangeMode_CyclesTheFourTerrainsUntilTheEnd.
     [Theory]
     [InlineData(GameModeController.MODO_EASY)]
     [InlineData(GameModeController.MODO_NORMAL)]
@@ -515,7 +515,7 @@ public class JobTests : Mundo
     [InlineData(GameModeController.MODO_HARD)]
     [InlineData(GameModeController.MODO_DOBLE_ZOMMBI)]
     [InlineData(GameModeController.MODO_DOBLE_EXP)]
-    public void Job11_GameModes(int modo)
+    public void GameModes(int modo)
     {
         Elegir(4, 5, 7, 12, 13);
         Jugar(modo);
@@ -556,7 +556,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job12_TerrainChangeMode_CyclesTheFourTerrainsUntilTheEnd()
+    public void TerrainChangeMode_CyclesTheFourTerrainsUntilTheEnd()
     {
         Arena(GameModeController.MODO_TERRAIN_CHANGE);
         string Terreno() => string.Join("+", Todos<TerrainType>().Select(t => t.idAsociado));
@@ -576,7 +576,7 @@ public class JobTests : Mundo
     // A page after 2, 6, 9 and 11 games, one a game in that order; -1: too few games; 4: all seen.
     [Theory]
     [InlineData(1, -1)] [InlineData(2, 0)] [InlineData(6, 1)] [InlineData(9, 2)] [InlineData(11, 3)] [InlineData(11, 4)]
-    public void Job13_MiniTutorials(int partidas, int pagina)
+    public void MiniTutorials(int partidas, int pagina)
     {
         string[] vistos = { "PowerUpMostrados", "MomiasMostradas", "NubesMostradas", "GiantZombieMostradas" };
         CloudVariables.vecesJugadas = partidas;
@@ -602,7 +602,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job14_FirstGameTutorial_23Steps_ThenANewGame()
+    public void FirstGameTutorial_23Steps_ThenANewGame()
     {
         // a mode other than the follow-up game's, as a menu may leave it
         Jugar(GameModeController.MODO_CRAZY, escena: "Tutorial", aterrizar: false);
@@ -632,7 +632,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job15_PauseAndResume_AlsoWhenTheAppGoesToBackground()
+    public void PauseAndResume_AlsoWhenTheAppGoesToBackground()
     {
         Jugar();
         Orden("escape");
@@ -654,7 +654,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job16_UpgradeStats_ReachTheNextRun()
+    public void UpgradeStats_ReachTheNextRun()
     {
         Stat[] stats = Assets.Scripts.Engine.Data.CargarStats();
         foreach (int id in new[] { 0, 0, 1, 1, 1, 1, 1, 1, 1, 1, 1, 3, 5, 5, 5, 5, 5, 5, 5, 5, 5 })
@@ -671,7 +671,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job17_CardAndPerkStores_ReachTheNextRun()
+    public void CardAndPerkStores_ReachTheNextRun()
     {
         CardsSinlgeton tienda = CardsSinlgeton.Instance;
         Assert.Equal(16, tienda.RecuperarCartasDesbloqueadas().Length);
@@ -697,7 +697,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job18_MissionsStore_ThreeSlotsReplacedAndKept()
+    public void MissionsStore_ThreeSlotsReplacedAndKept()
     {
         MissionsSingleton tienda = MissionsSingleton.Instance;
         Mission[] activas = tienda.RecuperarMissionesSeleccionadas();
@@ -719,7 +719,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job19_AchievementsOfARun_PaidUnlockedAndShownInTurn()
+    public void AchievementsOfARun_PaidUnlockedAndShownInTurn()
     {
         Guardar("CloudOnce.LogroCantidadAlcanzada0", 98);
         Guardar("CloudOnce.LogroCantidadAlcanzada2", 98);
@@ -744,7 +744,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job20_AdsFlows_AndDailyCounters()
+    public void AdsFlows_AndDailyCounters()
     {
         Jugar();
         AdsManager anuncios = De<AdsManager>();
@@ -780,7 +780,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job21_AnalyticsEvents_GameStartDeathAndTheNextGame()
+    public void AnalyticsEvents_GameStartDeathAndTheNextGame()
     {
         MissionsSingleton.Instance.missions.Single(m => m.idMision == 16).ActivarMission(0);
         Jugar();
@@ -796,7 +796,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job22_GamepadCursor_MovesStaysOnScreenAndClicks()
+    public void GamepadCursor_MovesStaysOnScreenAndClicks()
     {
         Jugar();
         Orden("escape");
@@ -817,7 +817,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job23_CameraCloudsMusicSoundsAndAnimatorHooks()
+    public void CameraCloudsMusicSoundsAndAnimatorHooks()
     {
         Guardar("CloudOnce.NubesMostradas", 1);
         Arena();
@@ -866,7 +866,7 @@ public class JobTests : Mundo
     }
 
     [Fact]
-    public void Job24_AreaEffects_HitWithOrWithoutTheHitAnimation_AndSlow()
+    public void AreaEffects_HitWithOrWithoutTheHitAnimation_AndSlow()
     {
         Arena();
         EnemyIA zombie = Zombie(3, 0);
@@ -876,7 +876,7 @@ public class JobTests : Mundo
         Animator modelo = zombie.GetComponentInChildren<Animator>();
         GameObject Poner(string prefab) => Object.Instantiate(Escenas.P(prefab), zombie.transform.position, Quaternion.identity);
 
-        // the level bonus the cards hand on is Job06's (StaticSpawner, Novas); here what the areas do to an enemy
+        // the level bonus the cards hand on is EveryCardsEffect's (StaticSpawner, Novas); here what the areas do to an enemy
         GameObject orbe = Poner("OrbeEstatico");
         modelo.SetBool("TakenDamage", true);
         Esperar(0.1f);
