@@ -87,16 +87,16 @@ public class JoystickCursor : MonoBehaviour
         bool encontrado = false;
         while (!encontrado && numeroColision < results.Count)
         {
-          	EventTrigger t = results[numeroColision].gameObject.GetComponent<EventTrigger>();
-			IPointerClickHandler i = results[numeroColision].gameObject.GetComponent<IPointerClickHandler>();
+          	EventTrigger trigger = results[numeroColision].gameObject.GetComponent<EventTrigger>();
+			IPointerClickHandler clickHandler = results[numeroColision].gameObject.GetComponent<IPointerClickHandler>();
 			// Only the first hit with a handler is clicked; an EventTrigger wins over other click
 			// handlers.
-			if(t!=null){
-				t.OnPointerClick(data);
+			if(trigger!=null){
+				trigger.OnPointerClick(data);
 				return;
 			}
-			else if (i != null){
-				i.OnPointerClick(data);
+			else if (clickHandler != null){
+				clickHandler.OnPointerClick(data);
 				return;
 			}
             numeroColision++;

@@ -26,12 +26,12 @@ public class Novas : CardTemplate {
 		GameObject newCollider = Instantiate (minePrefab, spawnPosition, spawnTransform.rotation);
 
 		// Only the level bonus is passed to ColliderScale, and only if the prefab has one.
-		ColliderScale mineCollider = newCollider.GetComponent<ColliderScale> ();
+		ColliderScale novaCollider = newCollider.GetComponent<ColliderScale> ();
 
-		if (mineCollider != null) {
+		if (novaCollider != null) {
 			// ColliderScale gets a total that already includes the level; perLevel 0.5 at level 3
 			// gives 1.5.
-			mineCollider.perLevel = perLevel * currentLevel;
+			novaCollider.perLevel = perLevel * currentLevel;
 		}
 
 

@@ -26,11 +26,11 @@ public class PortalSpawner : CardTemplate {
 		GameObject newCollider = Instantiate (minePrefab, spawnPosition, spawnTransform.rotation);
 
 		// Uses are raised only when the prefab has a PortalManager.
-		PortalManager mineCollider = newCollider.GetComponent<PortalManager> ();
+		PortalManager portal = newCollider.GetComponent<PortalManager> ();
 
-		if (mineCollider != null) {
+		if (portal != null) {
 			// Adds to the prefab's own use count: 3 uses plus 2 per level at level 2 gives 7.
-			mineCollider.usosAntesDeDestruirse += currentLevel * usosPerLevel;
+			portal.usosAntesDeDestruirse += currentLevel * usosPerLevel;
 
 		}
 
