@@ -53,13 +53,12 @@ public class ScoutUltimate : CardTemplate
         if (PerkController.PERK_POWER_SPECIAL_ATTACK_ACTIVE)
         {
             speedAplicada = speedAdded * 1.35f;
-            playerEntity.OnSpeedUp(speedAplicada);
         }
         else
         {
             speedAplicada = speedAdded;
-            playerEntity.OnSpeedUp(speedAplicada);
         }
+        playerEntity.OnSpeedUp(speedAplicada);
         if (PerkController.PERK_DURATION_SPECIAL_ATTACK_ACTIVE)
         {
             // The duration perk stretches the sprint by 1.4, e.g. 2000 ms gives 2.8 s.
